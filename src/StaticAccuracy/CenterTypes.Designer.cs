@@ -1,0 +1,13 @@
+using System.Windows.Forms;
+using Cyotek.Windows.Forms;
+using BaSystemLib;
+using System.Windows.Forms.DataVisualization.Charting;
+
+namespace FenneVan.StaticAccuracy
+{
+	public enum CenterTypes
+	{
+		Average,
+		Fix
+	}
+}
