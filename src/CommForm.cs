@@ -1,13 +1,9 @@
 using System.Windows.Forms;
-using System.Data.SqlClient;
 
 using Cyotek.Windows.Forms;
-using BaSystemLib;
 using FenneVan.L1S;
 using FenneVan.CommConfig;
 using FenneVan.Comm;
-using FenneVan.CLAS;
-using FenneVan.FrontEnd;
 using FenneVan.StaticAccuracy;
 
 namespace FenneVan

@@ -39,6 +39,8 @@ namespace FenneVan
         System.IO.Directory.CreateDirectory(ConfigDirectory);
       }
 
+      Config = ConfigManager.Load();
+
       //.NETでWeb画面を開くのにIEのバージョンの互換性に関する記述
       RegistryKey key = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION");
       key.SetValue(Path.GetFileName(Application.ExecutablePath),
@@ -66,8 +68,9 @@ namespace FenneVan
     private static void SetFormIcon()
     {
       // Replaces the private default icon on Form through reflection, so every form created
-      // afterwards shows the app icon; this throws if the field is not found.
-      typeof(Form).GetField("defaultIcon", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, Properties.Resources.QzPoz);
+      // afterwards shows the app icon; .NET names the field defaultIcon, Mono default_icon.
+      var flags = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+      (typeof(Form).GetField("defaultIcon", flags) ?? typeof(Form).GetField("default_icon", flags)).SetValue(null, Properties.Resources.QzPoz);
     }
   }
 }

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Cyotek.Windows.Forms;
-using BaSystemLib;
 using System.Windows.Forms.DataVisualization.Charting;
 
 namespace FenneVan.StaticAccuracy
