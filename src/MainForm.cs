@@ -43,7 +43,8 @@ namespace FenneVan
       ConnectButton = new ToolStripButton("接続", null, ConnectButton_Click);
       DisconnectButton = new ToolStripButton("切断", null, DisconnectButton_Click);
       CommStateLabel = new ToolStripLabel();
-      ConnectionStrip = new ToolStrip(new ToolStripLabel("接続先:"), PortCombo, ConnectButton, DisconnectButton, new ToolStripSeparator(), CommStateLabel);
+      ConnectionStrip = new ToolStrip();
+      ConnectionStrip.Items.AddRange(new ToolStripItem[] { new ToolStripLabel("接続先:"), PortCombo, ConnectButton, DisconnectButton, new ToolStripSeparator(), CommStateLabel });
       PositionLabel = new ToolStripStatusLabel();
       StatusBar = new StatusStrip();
       StatusBar.Items.Add(PositionLabel);
@@ -55,6 +56,7 @@ namespace FenneVan
       UBlox.OnCommStateChanged += UBlox_OnCommStateChanged;
       UBlox.WatchPortState = true;
       ShowCommState(UBlox.CommState);
+      UpdatePortList();
 
       StatusTimer = new Timer() { Interval = 500 };
       StatusTimer.Tick += (s, e) => UpdateStatusBar();

@@ -1,4 +1,7 @@
+using System;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 
 namespace FenneVan.Tests
 {
@@ -9,6 +12,31 @@ namespace FenneVan.Tests
             string dir = Path.Combine(Path.GetTempPath(), "FenneVanTests", Path.GetRandomFileName());
             Directory.CreateDirectory(dir);
             return dir;
+        }
+    }
+
+    /// <summary>
+    /// Two linked pseudo-terminals made by socat: what one end writes, the other reads.
+    /// </summary>
+    sealed class PtyPair : IDisposable
+    {
+        private readonly Process Socat;
+        public string PortPath { get; }
+        public string PeerPath { get; }
+
+        public PtyPair(string dir, string peerAddress = null)
+        {
+            PortPath = Path.Combine(dir, "COM7");
+            PeerPath = Path.Combine(dir, "COM8");
+            string peer = peerAddress ?? $"pty,link={PeerPath},raw,echo=0";
+            Socat = Process.Start(new ProcessStartInfo("socat", $"pty,link={PortPath},raw,echo=0 {peer}") { UseShellExecute = false });
+            for (int i = 0; i < 100 && !(File.Exists(PortPath) && (peerAddress != null || File.Exists(PeerPath))); i++) { Thread.Sleep(50); }
+        }
+
+        public void Dispose()
+        {
+            if (!Socat.HasExited) { Socat.Kill(); }
+            Socat.WaitForExit();
         }
     }
 }
