@@ -56,12 +56,26 @@ namespace FenneVan
       UBlox.OnCommStateChanged += UBlox_OnCommStateChanged;
       UBlox.WatchPortState = true;
       ShowCommState(UBlox.CommState);
+
+      var nmeaView = new NMEA.NmeaView() { Dock = DockStyle.Fill };
+      nmeaView.Initialize(UBlox);
+      AddPage("NMEA", nmeaView);
       UpdatePortList();
 
       StatusTimer = new Timer() { Interval = 500 };
       StatusTimer.Tick += (s, e) => UpdateStatusBar();
       StatusTimer.Start();
       UpdateStatusBar();
+    }
+
+    /// <summary>
+    /// 画面をタブのページとして追加する。
+    /// </summary>
+    private void AddPage(string title, Control view)
+    {
+      var page = new TabPage(title);
+      page.Controls.Add(view);
+      Tabs.TabPages.Add(page);
     }
 
     /// <summary>
