@@ -60,6 +60,7 @@ namespace FenneVan
       var nmeaView = new NMEA.NmeaView() { Dock = DockStyle.Fill };
       nmeaView.Initialize(UBlox);
       AddPage("NMEA", nmeaView);
+      AddPage("本体設定", new CommConfig.CommConfigView() { Dock = DockStyle.Fill });
       UpdatePortList();
 
       StatusTimer = new Timer() { Interval = 500 };

@@ -41,6 +41,13 @@ namespace FenneVan
 
       Config = ConfigManager.Load();
 
+      // 設定キーの一覧が無ければ、プログラムと一緒に配布したものを置く
+      string confKeys = Path.Combine(ConfigDirectory, "confkeys.csv");
+      if (!File.Exists(confKeys))
+      {
+        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "confkeys.csv"), confKeys);
+      }
+
       //.NETでWeb画面を開くのにIEのバージョンの互換性に関する記述
       RegistryKey key = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION");
       key.SetValue(Path.GetFileName(Application.ExecutablePath),

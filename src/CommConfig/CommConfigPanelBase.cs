@@ -109,7 +109,7 @@ namespace FenneVan.CommConfig
 		/// </summary>
 		public virtual void OnBeforeValueSaved() { }
 
-		public Dictionary<string, Dictionary<string, CommConfigView.ConfKey>> ConfKeys => CommConfigView.ConfKeys;
+		public static Dictionary<string, Dictionary<string, CommConfigView.ConfKey>> ConfKeys => CommConfigView.ConfKeys;
 
 		/// <summary>
 		/// These dictionaries are static, so every panel instance shares the same received, pending
@@ -154,20 +154,20 @@ namespace FenneVan.CommConfig
 			return DefaultValue;
 		}
 
-		protected bool GetCheckValue(string ItemName, bool DefaultValue)
+		protected bool GetCheckValue(string ItemName, bool defValue = false)
 		{
 			// Any nonzero integer counts as checked, for example "2" gives true.
 			if (Values.ContainsKey(ItemName))
 				return int.Parse(Values[ItemName]) != 0;
-			return DefaultValue;
+			return defValue;
 		}
 
-		protected int GetRadioValue(RadioButton[] RadioButtons, int DefaultValue)
+		protected int GetRadioValue(RadioButton[] RadioButtons, int defValue = 0)
 		{
 			for (int i = 0; i < RadioButtons.Length; i++)
 				if (RadioButtons[i].Checked)
 					return i;
-			return DefaultValue;
+			return defValue;
 		}
 
 		protected string GetIntValue(uint Key, int DefaultValue)

@@ -167,7 +167,7 @@ namespace FenneVan.CommConfig
             {
                 // Only serial connections are offered. Other connection types reported by the main
                 // form are left out.
-                if (info.Type == ConnectionType.TypeSerial)
+                if (info.Type == ConnectionTypes.UsbSerialPort)
                 {
                     PortList.Items.Add(info.Name);
                 }

@@ -198,10 +198,9 @@ namespace FenneVan.CommConfig
 				}
 				this.MinMeasureTimeEdit.Text = base.GetIntValue(global::FenneVan.CommConfig.CommConfigPanelBase.ConfKeys["TMODE"]["SVIN_MIN_DUR"].Key, 300);
 				global::System.Windows.Forms.TextBox validMeasureAccuracyEdit = this.ValidMeasureAccuracyEdit;
-				// SVIN_ACC_LIMIT is held in units of 1/10000 m and shown in metres. Integer
-				// division truncates: 50000 gives 5, and 12345 gives 1.
-				num = int.Parse(base.GetIntValue(global::FenneVan.CommConfig.CommConfigPanelBase.ConfKeys["TMODE"]["SVIN_ACC_LIMIT"].Key, 50000)) / 10000;
-				validMeasureAccuracyEdit.Text = num.ToString();
+				// SVIN_ACC_LIMIT is held in units of 1/10000 m and shown in metres: 50000 gives 5, and
+				// 5000 gives 0.5.
+				validMeasureAccuracyEdit.Text = (int.Parse(base.GetIntValue(global::FenneVan.CommConfig.CommConfigPanelBase.ConfKeys["TMODE"]["SVIN_ACC_LIMIT"].Key, 50000)) / 10000.0).ToString();
 				// LAT and LON are held as degrees × 10^7, so 350000000 shows as 35. The text is
 				// formatted with the current culture.
 				this.BaseLatEdit.Text = ((double)int.Parse(base.GetIntValue(global::FenneVan.CommConfig.CommConfigPanelBase.ConfKeys["TMODE"]["LAT"].Key, 0)) / 10000000.0).ToString();

@@ -1,4 +1,3 @@
-using FenneVan.Parts;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -128,7 +127,7 @@ namespace FenneVan.CommConfig
             this.label7 = new System.Windows.Forms.Label();
             this.DnsEdit = new System.Windows.Forms.TextBox();
             this.UseDhcpCheck = new System.Windows.Forms.CheckBox();
-            this.panelHeaderLabel1 = new FenneVan.Parts.PanelHeaderLabel(this.components);
+            this.panelHeaderLabel1 = new FenneVan.CommConfig.PanelHeaderLabel(this.components);
             this.SuspendLayout();
             // 
             // StationRadio

@@ -1,4 +1,3 @@
-using FenneVan.Parts;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -65,7 +64,7 @@ namespace FenneVan.CommConfig
             this.GatewayLabel = new FenneVan.CommConfig.ItemValueLabel();
             this.DnsLabel = new FenneVan.CommConfig.ItemValueLabel();
             this.MacLabel = new FenneVan.CommConfig.ItemValueLabel();
-            this.panelHeaderLabel1 = new FenneVan.Parts.PanelHeaderLabel(this.components);
+            this.panelHeaderLabel1 = new FenneVan.CommConfig.PanelHeaderLabel(this.components);
             this.flowLayoutPanel1.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -17,11 +17,9 @@ namespace FenneVan.Tests
 
         public NmeaMonitorTests()
         {
-            typeof(Program).GetProperty("ConfigDirectory").SetValue(null, TestPaths.NewTempDirectory());
-            Program.Config = new ConfigManager();
-            Form = Program.MainForm = new MainForm();
+            Form = TestApp.NewMainForm();
             Form.Show();
-            View = Form.Tabs.TabPages.Cast<TabPage>().SelectMany(p => p.Controls.OfType<NmeaView>()).Single();
+            View = TestApp.Find<NmeaView>(Form).Single();
         }
 
         public void Dispose()

@@ -15,6 +15,9 @@ namespace FenneVan.Tests
         public void MainOpensTheMainWindowWithTheReceiverLinkWatching()
         {
             Exception error = null;
+            Program.MainForm = null;
+            CommConfig.CommConfigPanelBase.F9pSettings.Clear();
+            CommConfig.CommConfigView.ExclusionsForGnssModule.Clear();
             var ui = new Thread(() =>
             {
                 try { typeof(Program).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null); }

@@ -15,6 +15,34 @@ namespace FenneVan.Tests
         }
     }
 
+    static class TestApp
+    {
+        /// <summary>
+        /// Sets up what Program.Main sets up (settings folder with the key table, Config) and
+        /// creates the main window; the settings view's shared tables start empty, as at start-up.
+        /// </summary>
+        public static MainForm NewMainForm()
+        {
+            string dir = TestPaths.NewTempDirectory();
+            typeof(Program).GetProperty("ConfigDirectory").SetValue(null, dir);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "confkeys.csv"), Path.Combine(dir, "confkeys.csv"));
+            Program.Config = new ConfigManager();
+            CommConfig.CommConfigPanelBase.F9pSettings.Clear();
+            CommConfig.CommConfigPanelBase.Values.Clear();
+            CommConfig.CommConfigView.ExclusionsForGnssModule.Clear();
+            return Program.MainForm = new MainForm();
+        }
+
+        public static System.Collections.Generic.IEnumerable<T> Find<T>(System.Windows.Forms.Control root)
+        {
+            foreach (System.Windows.Forms.Control child in root.Controls)
+            {
+                if (child is T found) { yield return found; }
+                foreach (T inner in Find<T>(child)) { yield return inner; }
+            }
+        }
+    }
+
     /// <summary>
     /// Two linked pseudo-terminals made by socat: what one end writes, the other reads.
     /// </summary>
