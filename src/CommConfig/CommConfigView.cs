@@ -272,8 +272,8 @@ namespace FenneVan.CommConfig
             port.Parity = Parity.None;
             port.DataBits = 8;
             port.StopBits = StopBits.One;
-            // A 1 ms read timeout keeps any blocking read short. The ReadLine loop swallows
-            // TimeoutException and keeps polling.
+            // A 1 ms read timeout keeps any blocking read short. ReadLine only reads what is
+            // already waiting, because Mono's ReadExisting throws TimeoutException when nothing is.
             port.ReadTimeout = 1;
             port.NewLine = "\n";
             port.Open();
@@ -293,7 +293,7 @@ namespace FenneVan.CommConfig
             {
                 try
                 {
-                    String received = port.ReadExisting();
+                    String received = port.BytesToRead > 0 ? port.ReadExisting() : "";
                     if (received != null && received.Length > 0)
                     {
                         this.ReadBuffer += received;

@@ -1,8 +1,10 @@
 // Stand-in for the GNSS receiver box, which is not available here. On a TCP port on 127.0.0.1 it
 // plays an NMEA log back to each client, one epoch (from one GGA to the next) per interval, with
 // the UBX frames of a .ubx file interleaved, in a loop, and prints what it receives in hex.
-// socat offers the port as a serial port: socat pty,link=COM5,raw,echo=0 tcp:127.0.0.1:PORT
+// With --console-port it also serves the box's text console (BoxConsole) from a settings file.
+// socat offers a port as a serial port: socat pty,link=COM5,raw,echo=0 tcp:127.0.0.1:PORT
 //   mono DeviceStandIn.exe --port PORT --nmea FILE [--ubx FILE] [--interval MS]
+//                          [--console-port PORT --settings FILE]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,7 +24,7 @@ namespace DeviceStandIn
             for (int i = 0; i + 1 < args.Length; i += 2) { options[args[i]] = args[i + 1]; }
             if (!options.ContainsKey("--port") || !options.ContainsKey("--nmea"))
             {
-                Console.Error.WriteLine("usage: DeviceStandIn --port PORT --nmea FILE [--ubx FILE] [--interval MS]");
+                Console.Error.WriteLine("usage: DeviceStandIn --port PORT --nmea FILE [--ubx FILE] [--interval MS] [--console-port PORT --settings FILE]");
                 return 2;
             }
             var epochs = Receiver.ReadEpochs(File.ReadAllText(options["--nmea"], Encoding.ASCII));
@@ -30,6 +32,10 @@ namespace DeviceStandIn
             int interval = options.ContainsKey("--interval") ? int.Parse(options["--interval"]) : 1000;
             var receiver = new Receiver(epochs, frames, interval);
             receiver.Listen(int.Parse(options["--port"]));
+            if (options.ContainsKey("--console-port"))
+            {
+                new BoxConsole(options["--settings"]).Listen(int.Parse(options["--console-port"]));
+            }
             Thread.Sleep(Timeout.Infinite);
             return 0;
         }

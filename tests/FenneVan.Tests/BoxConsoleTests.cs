@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using FenneVan.CommConfig;
+using Xunit;
+
+namespace FenneVan.Tests
+{
+    public class BoxConsoleTests
+    {
+        static object Call(object target, string name, params object[] args)
+        {
+            return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+        }
+
+        static T Control<T>(Control root, string name) where T : Control
+        {
+            return (T)root.Controls.Find(name, true).Single();
+        }
+
+        [Fact]
+        public void GetThenSetOverTheSerialConsoleReadsAndWritesTheBox()
+        {
+            var box = new DeviceStandIn.BoxConsole(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "box-settings.ini"));
+            int port = box.Listen(0);
+            using (var pty = new PtyPair(TestPaths.NewTempDirectory(), $"tcp:127.0.0.1:{port}"))
+            using (MainForm form = TestApp.NewMainForm())
+            {
+                form.Show();
+                Application.DoEvents();
+                var view = TestApp.Find<CommConfigView>(form).Single();
+                Call(view, "OpenPort", pty.PortPath);
+                try
+                {
+                    Call(view, "GetConfig");
+                    Assert.Equal("FIELDAP", CommConfigPanelBase.Values["WiFiSsid"]);
+                    Assert.Equal("ZED-F9P", CommConfigPanelBase.StatusInfos["GnssModuleName"]);
+                    Assert.Equal("2.1.0", TestApp.Find<ItemValueLabel>(TestApp.Find<CommGeneralConfigPanel>(form).Single()).First().Value);
+                    uint dynModel = CommConfigView.ConfKeys["NAVSPG"]["DYNMODEL"].Key;
+                    Assert.Equal("0", CommConfigPanelBase.F9pSettings[dynModel]);
+                    Assert.Equal("0.5", Control<TextBox>(form, "ValidMeasureAccuracyEdit").Text);
+
+                    Control<CheckBox>(form, "UseSdLoggingCheck").Checked = true;
+                    Control<TextBox>(form, "SsidEdit").Text = "my field";
+                    TestApp.Find<RadioButton>(TestApp.Find<CommMeasModePanel>(form).Single()).First(r => (int)r.Tag == 4).Checked = true;
+                    // the log thread takes the prompt that answered "exit" before the next command
+                    Thread.Sleep(500);
+                    Call(view, "SetConfig");
+
+                    Assert.Equal("1", box.Settings["SdLoggerEnabled"]);
+                    Assert.Equal("my field", box.Settings["WiFiSsid"]);
+                    Assert.Equal("4", box.F9p[dynModel]);
+                    Assert.Equal("4", CommConfigPanelBase.F9pSettings[dynModel]);
+                    Assert.All(CommConfigPanelBase.NewValues, pair => Assert.Equal(pair.Value, CommConfigPanelBase.Values[pair.Key]));
+                }
+                finally
+                {
+                    view.port.Close();
+                }
+            }
+        }
+    }
+}
