@@ -48,12 +48,13 @@ namespace FenneVan.Tests
                     TestApp.Find<RadioButton>(TestApp.Find<CommMeasModePanel>(form).Single()).First(r => (int)r.Tag == 4).Checked = true;
                     // the log thread takes the prompt that answered "exit" before the next command
                     Thread.Sleep(500);
+                    for (int i = 0; i < 100 && view.port.BytesToRead > 0; i++) { Thread.Sleep(50); }
                     Call(view, "SetConfig");
 
                     Assert.Equal("1", box.Settings["SdLoggerEnabled"]);
                     Assert.Equal("my field", box.Settings["WiFiSsid"]);
-                    Assert.Equal("4", box.F9p[dynModel]);
-                    Assert.Equal("4", CommConfigPanelBase.F9pSettings[dynModel]);
+                    Assert.True(box.F9p[dynModel] == "4", "box " + box.F9p[dynModel]);
+                    Assert.True(CommConfigPanelBase.F9pSettings[dynModel] == "4", "read back " + CommConfigPanelBase.F9pSettings[dynModel]);
                     Assert.All(CommConfigPanelBase.NewValues, pair => Assert.Equal(pair.Value, CommConfigPanelBase.Values[pair.Key]));
                 }
                 finally
