@@ -61,6 +61,7 @@ namespace FenneVan
       nmeaView.Initialize(UBlox);
       AddPage("NMEA", nmeaView);
       AddPage("本体設定", new CommConfig.CommConfigView() { Dock = DockStyle.Fill });
+      AddPage("静止精度", new StaticAccuracy.StaticAccuracyView() { Dock = DockStyle.Fill });
       UpdatePortList();
 
       StatusTimer = new Timer() { Interval = 500 };

@@ -16,6 +16,15 @@ namespace FenneVan.Tests
             return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
         }
 
+        /// <summary>Presses a toolbar button and pumps messages until its worker thread ends.</summary>
+        static void RunWorker(CommConfigView view, string handler)
+        {
+            Call(view, handler, null, EventArgs.Empty);
+            var thread = typeof(CommConfigView).GetField("thread", BindingFlags.Instance | BindingFlags.NonPublic);
+            for (int i = 0; i < 3000 && thread.GetValue(view) != null; i++) { Application.DoEvents(); Thread.Sleep(10); }
+            Application.DoEvents();
+        }
+
         static T Control<T>(Control root, string name) where T : Control
         {
             return (T)root.Controls.Find(name, true).Single();
@@ -35,7 +44,7 @@ namespace FenneVan.Tests
                 Call(view, "OpenPort", pty.PortPath);
                 try
                 {
-                    Call(view, "GetConfig");
+                    RunWorker(view, "GetConfigButton_Click");
                     Assert.Equal("FIELDAP", CommConfigPanelBase.Values["WiFiSsid"]);
                     Assert.Equal("ZED-F9P", CommConfigPanelBase.StatusInfos["GnssModuleName"]);
                     Assert.Equal("2.1.0", TestApp.Find<ItemValueLabel>(TestApp.Find<CommGeneralConfigPanel>(form).Single()).First().Value);
@@ -49,7 +58,7 @@ namespace FenneVan.Tests
                     // the log thread takes the prompt that answered "exit" before the next command
                     Thread.Sleep(500);
                     for (int i = 0; i < 100 && view.port.BytesToRead > 0; i++) { Thread.Sleep(50); }
-                    Call(view, "SetConfig");
+                    RunWorker(view, "SetConfigButton_Click");
 
                     Assert.Equal("1", box.Settings["SdLoggerEnabled"]);
                     Assert.Equal("my field", box.Settings["WiFiSsid"]);

@@ -25,6 +25,7 @@ namespace FenneVan.Tests
         {
             string dir = TestPaths.NewTempDirectory();
             typeof(Program).GetProperty("ConfigDirectory").SetValue(null, dir);
+            typeof(Program).GetProperty("AppDataDirectory").SetValue(null, dir);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "confkeys.csv"), Path.Combine(dir, "confkeys.csv"));
             Program.Config = new ConfigManager();
             CommConfig.CommConfigPanelBase.F9pSettings.Clear();
