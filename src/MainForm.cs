@@ -61,6 +61,7 @@ namespace FenneVan
       nmeaView.Initialize(UBlox);
       AddPage("NMEA", nmeaView);
       AddPage("本体設定", new CommConfig.CommConfigView() { Dock = DockStyle.Fill });
+      AddPage("NMEA→KML", new NmeaToKml.NmeaToKmlForm() { Dock = DockStyle.Fill });
       AddPage("静止精度", new StaticAccuracy.StaticAccuracyView() { Dock = DockStyle.Fill });
       UpdatePortList();
 
@@ -183,6 +184,8 @@ namespace FenneVan
     protected override void OnFormClosing(FormClosingEventArgs e)
     {
       StatusTimer.Stop();
+      NmeaToKml.NmeaToKmlForm.Current?.CloseNmeaToKmlForm();
+      Program.Config.Save();
       UBlox.WatchPortState = false;
       CloseLink();
       base.OnFormClosing(e);

@@ -400,8 +400,11 @@ namespace FenneVan.NmeaToKml {
                 Program.Config.Save();
                 // LastCacheFilePath comes from the last preload. When that preload returned no
                 // file, the Convert button is disabled.
+                // The selected period is whole seconds from StartTime; its last second is included.
                 ConvertTask task = new ConvertTask(LastCacheFilePath, KmlFilePathEdit.Text) {
-                    Title = TitleEdit.Text
+                    Title = TitleEdit.Text,
+                    PeriodStart = StartTime.ToUniversalTime().AddSeconds(DateTimeRange.SelStart),
+                    PeriodEnd = StartTime.ToUniversalTime().AddSeconds(DateTimeRange.SelEnd + 1)
                 };
                 ThreadTaskManager.Current.Start(task);
             }

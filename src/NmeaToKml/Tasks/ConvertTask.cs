@@ -14,6 +14,11 @@ namespace FenneVan.NmeaToKml.Tasks
         public string KmlFilePath = "";
         public string Title = "QZNEO評価データ";
         public override string Name { get { return "KMLファイルを作成しています..."; } }
+        /// <summary>
+        /// 変換する期間 (UTC)。PeriodStart 以上 PeriodEnd 未満の点だけを変換する。
+        /// </summary>
+        public DateTime PeriodStart = DateTime.MinValue;
+        public DateTime PeriodEnd = DateTime.MaxValue;
         public ConvertTask(string LocFilePath, string KmlFilePath):base()
         {
             this.LocFilePath = LocFilePath;
@@ -120,6 +125,8 @@ namespace FenneVan.NmeaToKml.Tasks
                         SetProgressBar(0, (int)DataCount, PosCount);
 
                         LocFile.ReadOne();
+
+                        if (LocFile.Location.DateTime < PeriodStart || LocFile.Location.DateTime >= PeriodEnd) continue;
 
                         // Quality 0 points are dropped from both the track and the segments, so
                         // PreviousCoord never holds a no-fix point.
