@@ -62,6 +62,11 @@ namespace FenneVan
       AddPage("NMEA", nmeaView);
       AddPage("本体設定", new CommConfig.CommConfigView() { Dock = DockStyle.Fill });
       AddPage("NMEA→KML", new NmeaToKml.NmeaToKmlForm() { Dock = DockStyle.Fill });
+
+      L1S.L1SMessage.Initialize(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "L1SDefinitions"));
+      var dcReportList = new L1S.L1SDCReportList() { Dock = DockStyle.Fill };
+      UBlox.Parser.OnUbxMessage += dcReportList.Ublox_OnUbxMessage;
+      AddPage("災危通報", dcReportList);
       AddPage("静止精度", new StaticAccuracy.StaticAccuracyView() { Dock = DockStyle.Fill });
       UpdatePortList();
 

@@ -283,7 +283,7 @@ namespace FenneVan.L1S
             }
             t.Add(System.Text.Encoding.UTF8.GetString(Temp));
             t.Add("");
-            t.Add(Message.Descriptions[30] + " / " + Message.Descriptions[31]);
+            t.Add(Message.Descriptions[29] + " / " + Message.Descriptions[30]);
             return t.result;
         }
         private static string DcReportTsunami(L1SMessage Message)

@@ -80,7 +80,7 @@ namespace FenneVan.Tests
             ((TextBox)View.Controls.Find("NmeaFileName", true).Single()).Text = path;
             Call(View, "SaveNmeaButton_Click");
             string gga = Sentence("GNGGA,031500.00,3540.8740736,N,13946.0284070,E,1,12,0.80,40.000,M,36.700,M,,");
-            byte[] rawx = Form.UBlox.CreateSendData(0x02, 0x15, new byte[] { 1, 2 });
+            byte[] rawx = Form.UBlox.CreateSendData(0x01, 0x07, new byte[] { 1, 2 });
             byte[] cfg = Form.UBlox.CreateSendData(0x06, 0x8A, new byte[] { 3 });
             Feed(gga);
             Form.UBlox.Parser.Parse(rawx.Concat(cfg).ToArray());
