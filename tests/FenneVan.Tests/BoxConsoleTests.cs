@@ -38,9 +38,11 @@ namespace FenneVan.Tests
             using (var pty = new PtyPair(TestPaths.NewTempDirectory(), $"tcp:127.0.0.1:{port}"))
             using (MainForm form = TestApp.NewMainForm())
             {
+                var view = TestApp.Find<CommConfigView>(form).Single();
+                // the page is shown, as a user opens it, so its console log thread runs
+                form.Tabs.SelectedTab = (TabPage)view.Parent;
                 form.Show();
                 Application.DoEvents();
-                var view = TestApp.Find<CommConfigView>(form).Single();
                 Call(view, "OpenPort", pty.PortPath);
                 try
                 {
@@ -55,7 +57,8 @@ namespace FenneVan.Tests
                     Control<CheckBox>(form, "UseSdLoggingCheck").Checked = true;
                     Control<TextBox>(form, "SsidEdit").Text = "my field";
                     TestApp.Find<RadioButton>(TestApp.Find<CommMeasModePanel>(form).Single()).First(r => (int)r.Tag == 4).Checked = true;
-                    // the log thread takes the prompt that answered "exit" before the next command
+                    // the log thread takes the prompt that answered "exit" before the next command, as
+                    // it does between a user's clicks
                     Thread.Sleep(500);
                     for (int i = 0; i < 100 && view.port.BytesToRead > 0; i++) { Thread.Sleep(50); }
                     RunWorker(view, "SetConfigButton_Click");
@@ -65,6 +68,8 @@ namespace FenneVan.Tests
                     Assert.True(box.F9p[dynModel] == "4", "box " + box.F9p[dynModel]);
                     Assert.True(CommConfigPanelBase.F9pSettings[dynModel] == "4", "read back " + CommConfigPanelBase.F9pSettings[dynModel]);
                     Assert.All(CommConfigPanelBase.NewValues, pair => Assert.Equal(pair.Value, CommConfigPanelBase.Values[pair.Key]));
+                    Application.DoEvents();
+                    Assert.Empty(TestApp.Errors);
                 }
                 finally
                 {

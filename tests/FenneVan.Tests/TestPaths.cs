@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 
 namespace FenneVan.Tests
@@ -17,6 +18,20 @@ namespace FenneVan.Tests
 
     static class TestApp
     {
+        /// <summary>Texts of the error boxes the program showed; the watchdog closes them so no test hangs.</summary>
+        public static readonly System.Collections.Generic.List<string> Errors = new System.Collections.Generic.List<string>();
+        static System.Windows.Forms.Timer Watchdog;
+
+        static void CloseErrorBoxes()
+        {
+            foreach (var form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray())
+            {
+                if (!form.GetType().Name.Contains("MessageBox")) { continue; }
+                Errors.Add(string.Join(" ", Find<System.Windows.Forms.Control>(form).Select(c => c.Text)));
+                form.Close();
+            }
+        }
+
         /// <summary>
         /// Sets up what Program.Main sets up (settings folder with the key table, Config) and
         /// creates the main window; the settings view's shared tables start empty, as at start-up.
@@ -31,6 +46,13 @@ namespace FenneVan.Tests
             CommConfig.CommConfigPanelBase.F9pSettings.Clear();
             CommConfig.CommConfigPanelBase.Values.Clear();
             CommConfig.CommConfigView.ExclusionsForGnssModule.Clear();
+            Errors.Clear();
+            if (Watchdog == null)
+            {
+                Watchdog = new System.Windows.Forms.Timer() { Interval = 200 };
+                Watchdog.Tick += (s, e) => CloseErrorBoxes();
+                Watchdog.Start();
+            }
             return Program.MainForm = new MainForm();
         }
 
