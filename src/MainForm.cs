@@ -78,10 +78,11 @@ namespace FenneVan
 
     /// <summary>
     /// 画面をタブのページとして追加する。
+    /// 画面のアンカー配置が実際の大きさから決まるよう、ページは先にタブの表示領域の大きさにしておく。
     /// </summary>
     private void AddPage(string title, Control view)
     {
-      var page = new TabPage(title);
+      var page = new TabPage(title) { Size = Tabs.DisplayRectangle.Size };
       page.Controls.Add(view);
       Tabs.TabPages.Add(page);
     }

@@ -33,6 +33,14 @@ namespace FenneVan.Tests
             Assert.NotNull(Program.Config);
             bool visible = (bool)form.Invoke(new Func<bool>(() => form.Visible && form.Tabs != null));
             Assert.True(visible);
+            // The NMEA page's record file chooser lies inside its panel, right of the file name box.
+            bool chooserShown = (bool)form.Invoke(new Func<bool>(() =>
+            {
+                Control chooser = form.Controls.Find("ChooseNmeaFileNameButton", true)[0];
+                Control fileName = form.Controls.Find("NmeaFileName", true)[0];
+                return chooser.Left >= 0 && chooser.Right <= chooser.Parent.ClientSize.Width && fileName.Right <= chooser.Left;
+            }));
+            Assert.True(chooserShown);
             Assert.True(form.UBlox.WatchPortState);
             Assert.Equal(UBloxComm.CommStates.Closed, form.UBlox.CommState);
             form.Invoke(new MethodInvoker(form.Close));
