@@ -32,7 +32,8 @@ namespace FenneVan
       }
       // The integer part divided by 100 leaves the degrees; the remainder is minutes.
       int Deg = (int.Parse(DmsSplit[0]) / 100);
-      double Min = (double.Parse(NmeaDms) - (Deg*100)) / 60;
+      // NMEA numbers always use '.', whatever the machine's culture.
+      double Min = (double.Parse(NmeaDms, System.Globalization.CultureInfo.InvariantCulture) - (Deg*100)) / 60;
       return Deg + Min;
     }
 

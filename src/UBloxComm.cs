@@ -80,8 +80,11 @@ namespace FenneVan
       if (Comm.IsOpen())
       {
         if (_CloseThread != null) { return false; }
+        // The thread is handed the connection to close, so an Open that replaces Comm at once
+        // cannot have its new connection closed instead. The old one stops delivering data now.
+        Comm.OnDataReceived -= Comm_DataReceived;
         _CloseThread = new Thread(CloseThread);
-        _CloseThread.Start();
+        _CloseThread.Start(Comm);
         return false;
       }
       else
@@ -92,9 +95,9 @@ namespace FenneVan
         return true;
       }
     }
-    private void CloseThread()
+    private void CloseThread(object comm)
     {
-      Comm.Close();
+      ((ICommBase)comm).Close();
       _CloseThread = null;
     }
 

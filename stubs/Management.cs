@@ -33,7 +33,7 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectCollection : IEnumerable
+    public class ManagementObjectCollection : IEnumerable, IDisposable
     {
         private readonly List<ManagementObject> Items;
 
@@ -51,9 +51,13 @@ namespace System.Management
         {
             return Items.GetEnumerator();
         }
+
+        public void Dispose()
+        {
+        }
     }
 
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         private const string PortsClassGuid = "{4d36e978-e325-11ce-bfc1-08002be10318}";
         private readonly string Query;
@@ -63,6 +67,10 @@ namespace System.Management
         public ManagementObjectSearcher(string scope, string queryString)
         {
             Query = queryString;
+        }
+
+        public void Dispose()
+        {
         }
 
         [DllImport("libc", SetLastError = true)]

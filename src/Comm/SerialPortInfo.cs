@@ -66,9 +66,11 @@ namespace FenneVan.Comm
         /// <returns>このオブジェクトのコピー</returns>
         public object Clone()
         {
-            // MemberwiseClone copies fields only, so the copy shares the list's item storage and
-            // the same SerialPortInfo objects.
-            return this.MemberwiseClone();
+            // The copy has its own item storage, so updating or clearing either list leaves the
+            // other as it was. The SerialPortInfo objects themselves are shared.
+            var copy = new SerialPortInfoList();
+            copy.AddRange(this);
+            return copy;
         }
 
         /// <summary>
@@ -119,6 +121,8 @@ namespace FenneVan.Comm
                     Add(info);
                 }
             }
+            moc.Dispose();
+            ss.Dispose();
 
             //Class {e0cbf06c-cd8b-4647-bb8a-263b43f0f974} は bluetooth の示す値
             //Class {e0cbf06c-cd8b-4647-bb8a-263b43f0f974}_ENUM は列挙のみ（処理対象外）
@@ -152,6 +156,8 @@ namespace FenneVan.Comm
                     }
                 }
             }
+            moc.Dispose();
+            ss.Dispose();
 
             // Iterating backwards keeps RemoveAt from skipping the element that follows a removed
             // one.

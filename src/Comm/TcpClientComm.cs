@@ -102,6 +102,10 @@ namespace FenneVan.Comm
             {
                 RecvThread.Join(3000);
             }
+
+            // Closing the stream disposed the client's socket, so the next Open connects with a
+            // fresh client.
+            client = new TcpClient();
         }
 
         /// <summary>

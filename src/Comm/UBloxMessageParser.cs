@@ -67,9 +67,11 @@ namespace FenneVan.Comm
             // The bound Length - 2 keeps a[i+1] in range for the two-byte sync check.
             for (int i = 0; i < Length - 2; i++)
             {
+                // Stopping leaves the loop but still trims what was already delivered, so it is
+                // not delivered again once parsing resumes.
                 if(StopParsing)
                 {
-                    return;
+                    break;
                 }
 
                 if (a[i] == '$')
@@ -81,7 +83,7 @@ namespace FenneVan.Comm
                     {
                         if(StopParsing)
                         {
-                            return;
+                            break;
                         }
 
                         if(a[j] == 0x0d && a[j+1] == 0x0a)

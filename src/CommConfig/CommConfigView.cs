@@ -173,7 +173,9 @@ namespace FenneVan.CommConfig
                 }
             }
 
-            PortList.SelectedIndex = 0;
+            // The remembered port is selected directly, so an open connection is not closed by a
+            // pass through the unconnected entry.
+            PortList.SelectedIndex = Math.Max(0, PortList.Items.IndexOf(PortName));
             if (PortList.Items.Contains(PortName))
             {
                 PortList.Text = PortName;
@@ -547,8 +549,16 @@ namespace FenneVan.CommConfig
                 if (port.IsOpen)
                 {
                     // This leaves the cohac mode entered by the helpers. It is sent even after a
-                    // failure, whenever the port is still open.
-                    port.Write("exit\r\n");
+                    // failure, whenever the port is still open. A failed write is shown, and the
+                    // state below is still reset.
+                    try
+                    {
+                        port.Write("exit\r\n");
+                    }
+                    catch (Exception ex)
+                    {
+                        MainForm.ShowError(ex);
+                    }
                 }
                 OnGetConfigStateChange(false);
                 CommandProcessing = false;
@@ -572,7 +582,7 @@ namespace FenneVan.CommConfig
             SendCommand("fs spi\r\n");
             SendCommand("cd /\r\n");
             // Reading the whole file gets 5000 ms instead of the default 1000 ms.
-            var lines = SendCommand("cat /qzneo.ini\r\n", 5000).Split('\r', '\n');
+            var lines = (SendCommand("cat /qzneo.ini\r\n", 5000) ?? throw new TimeoutException("本体から応答がありません。")).Split('\r', '\n');
 
             foreach (var line in lines)
             {
@@ -624,7 +634,7 @@ namespace FenneVan.CommConfig
             foreach (var statusName in GetStatusList)
             {
                 // 各ステータスを取得
-                var status = SendCommand("getstatus " + statusName + "\r\n");
+                var status = SendCommand("getstatus " + statusName + "\r\n") ?? throw new TimeoutException("本体から応答がありません。");
 
                 foreach (var line in status.Split('\r', '\n'))
                 {
@@ -735,11 +745,11 @@ namespace FenneVan.CommConfig
                 {
                     var err_list = "";
                     // This runs after the worker has read the settings back. Any key whose device
-                    // value differs from the requested value is listed as failed.
+                    // value is missing or differs from the requested value is listed as failed.
                     foreach (var key in CommConfigPanelBase.NewValues.Keys)
                     {
                         var newValue = CommConfigPanelBase.NewValues[key];
-                        if (CommConfigPanelBase.Values[key] != newValue)
+                        if (!CommConfigPanelBase.Values.ContainsKey(key) || CommConfigPanelBase.Values[key] != newValue)
                         {
                             err_list += "\n" + (string.Format("{0}={1}", key, newValue));
                         }
@@ -784,7 +794,14 @@ namespace FenneVan.CommConfig
             {
                 if (port.IsOpen)
                 {
-                    port.Write("exit\r\n");
+                    try
+                    {
+                        port.Write("exit\r\n");
+                    }
+                    catch (Exception ex)
+                    {
+                        MainForm.ShowError(ex);
+                    }
                 }
                 OnSetConfigStateChanged(false);
                 CommandProcessing = false;
@@ -837,6 +854,13 @@ namespace FenneVan.CommConfig
         //
         private void ResetButton_Click(object sender, EventArgs e)
         {
+            // A get or set worker owns the port while it runs, so nothing is sent until it ends.
+            if (thread != null)
+            {
+                MainForm.ShowError(new ApplicationException("他の処理を実行中です。"));
+                return;
+            }
+
             try
             {
                 // cohacコマンドを実行
@@ -853,8 +877,16 @@ namespace FenneVan.CommConfig
             }
             finally
             {
-                // exit is written even if the reset step threw.
-                port.Write("exit\r\n");
+                // exit is written even if the reset step threw. A failed write is shown instead of
+                // leaving the click handler.
+                try
+                {
+                    port.Write("exit\r\n");
+                }
+                catch (Exception ex)
+                {
+                    MainForm.ShowError(ex);
+                }
             }
         }
 
@@ -1027,7 +1059,14 @@ namespace FenneVan.CommConfig
             {
                 if (port.IsOpen)
                 {
-                    port.Write("exit\r\n");
+                    try
+                    {
+                        port.Write("exit\r\n");
+                    }
+                    catch (Exception ex)
+                    {
+                        MainForm.ShowError(ex);
+                    }
                 }
                 CommandProcessing = false;
                 thread = null;
@@ -1166,8 +1205,11 @@ namespace FenneVan.CommConfig
                 var result = "";
                 foreach (var key in CommConfigPanelBase.F9pNewSettings.Keys)
                 {
-                    // Every key was added above, so the lookup cannot miss. A key is reported when
-                    // the read-back value differs from what was requested.
+                    // Keys excluded for the current module were neither written nor read back, so
+                    // they are not checked. Every other key was added above, so the lookup cannot
+                    // miss. A key is reported when the read-back value differs from what was
+                    // requested.
+                    if (Array.IndexOf(ExclusionsForGnssModule[CurrentModule], key) >= 0) continue;
                     if (CommConfigPanelBase.F9pNewSettings[key] != CommConfigPanelBase.F9pSettings[key])
                     {
                         result += key.ToString("X8") + ", ";
@@ -1187,7 +1229,14 @@ namespace FenneVan.CommConfig
             {
                 if (port.IsOpen)
                 {
-                    port.Write("exit\r\n");
+                    try
+                    {
+                        port.Write("exit\r\n");
+                    }
+                    catch (Exception ex)
+                    {
+                        MainForm.ShowError(ex);
+                    }
                 }
                 CommandProcessing = false;
                 thread = null;
@@ -1464,7 +1513,7 @@ namespace FenneVan.CommConfig
             var helpView = new CommConfigHelpView();
 
             // Formは中央に移動する
-            var rc = PointToScreen(Location);
+            var rc = PointToScreen(Point.Empty);
             // The help window is centred on this view. For example, with a view 882 wide and a
             // help window 400 wide, the offset is 241.
             helpView.Location = new Point((Width - helpView.Width) / 2 + rc.X, (Height - helpView.Height) / 2 + rc.Y);

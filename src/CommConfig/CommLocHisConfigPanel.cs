@@ -1,3 +1,4 @@
+using System;
 using FenneVan.Controls;
 using System.Windows.Forms;
 
@@ -36,9 +37,15 @@ namespace FenneVan.CommConfig
         /// </summary>
         public override void OnBeforeValueSaved()
         {
+            // The hours are checked before anything is stored, so empty or non-numeric text
+            // leaves both new values untouched.
+            if (!int.TryParse(LocHisHoursEdit.Text, out _))
+            {
+                throw new ApplicationException("保存期間の値が不正です。");
+            }
+
             NewValues["LocationHistoryEnabled"] = UseLocHisCheck.Checked ? "1" : "0";
-            // Parsing then formatting normalises the text, so "08" is stored as "8". Empty or
-            // non-numeric text throws here, after the enabled flag is already set.
+            // Parsing then formatting normalises the text, so "08" is stored as "8".
             NewValues["LocationHistoryHours"] = int.Parse(LocHisHoursEdit.Text).ToString();
         }
     }

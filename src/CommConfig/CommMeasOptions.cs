@@ -45,9 +45,9 @@ namespace FenneVan.CommConfig
         {
             int val;
             // Validation runs before any write, so a bad interval leaves both new settings
-            // untouched. Empty, non-numeric or out-of-range text fails, while 0 and negative
-            // values pass.
-            if (!Int32.TryParse(IntervalEdit.Text, out val))
+            // untouched. Empty, non-numeric or out-of-range text fails, and so do 0 and negative
+            // values.
+            if (!Int32.TryParse(IntervalEdit.Text, out val) || val <= 0)
             {
                 throw new ApplicationException("測位周期の値が不正です。");
             }

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -40,10 +41,15 @@ namespace FenneVan.CommConfig
 
 		public override void OnBeforeValueSaved()
 		{
+			// The free size is checked before anything is stored, so empty or non-numeric text
+			// leaves every new value untouched.
+			if (!int.TryParse(SdLoggingFreeSizeEdit.Text, out _))
+			{
+				throw new ApplicationException("空き容量の値が不正です。");
+			}
 			// Flags are stored as "1" or "0".
 			NewValues["SdLoggerEnabled"] = (UseSdLoggingCheck.Checked ? "1" : "0");
-			// int.Parse accepts surrounding spaces, so " 0050 " is stored as "50". Empty or
-			// non-numeric text throws here instead of being saved.
+			// int.Parse accepts surrounding spaces, so " 0050 " is stored as "50".
 			NewValues["SdLoggerMinDiskFreeKBytes"] = int.Parse(SdLoggingFreeSizeEdit.Text).ToString();
 			NewValues["SdLoggerNmeaOnly"] = (SdLoggingNmeaOnlyCheck.Checked ? "1" : "0");
 		}

@@ -102,10 +102,18 @@ namespace FenneVan.CommConfig
 
 		public override void OnBeforeValueSaved()
 		{
+			// The numbers are checked before anything is stored, so empty or non-numeric text
+			// leaves every new value untouched.
+			foreach (TextBox edit in new[] { TcpServerPortEdit, TcpServerMaxClientEdit, TcpClientPortEdit, TcpClientIntervalEdit, UdpPortEdit })
+			{
+				if (!int.TryParse(edit.Text, out _))
+				{
+					throw new ApplicationException("NMEA送信機能の数値が不正です。");
+				}
+			}
 			NewValues["NmeaTransTcpSrvEnable"] = (TcpServerCheck.Checked ? "1" : "0");
 			// Numeric fields pass through int.Parse, which drops surrounding spaces and leading
-			// zeros, so " 05000" becomes "5000". Empty or non-numeric text throws rather than
-			// saving.
+			// zeros, so " 05000" becomes "5000".
 			NewValues["NmeaTransTcpSrvPort"] = int.Parse(TcpServerPortEdit.Text).ToString();
 			NewValues["NmeaTransTcpSrvMaxClients"] = int.Parse(TcpServerMaxClientEdit.Text).ToString();
 			NewValues["NmeaTransTcpCliEnable"] = (TcpClientCheck.Checked ? "1" : "0");

@@ -151,8 +151,9 @@ namespace FenneVan.CommConfig
     {
       base.OnClick(e);
 
-      // MousePosition is in screen coordinates, so the rectangle is converted before the test.
-      var r = RectangleToScreen(Bounds);
+      // MousePosition is in screen coordinates, so the client rectangle is converted before the
+      // test.
+      var r = RectangleToScreen(ClientRectangle);
 
       // Only a strip one font height wide at the left, where the sign is drawn, counts as the
       // button.
@@ -175,7 +176,7 @@ namespace FenneVan.CommConfig
       var b = IsExpanded ? ActiveBackColor : this.BackColor;
 
       using (var brush = new SolidBrush(b))
-        pevent.Graphics.FillRectangle(brush, this.Bounds);
+        pevent.Graphics.FillRectangle(brush, this.ClientRectangle);
     }
 
     /// <summary>
@@ -184,7 +185,8 @@ namespace FenneVan.CommConfig
     /// <param name="e">An <see cref="PaintEventArgs"/> that contains the event data.</param>
     protected override void OnPaint(PaintEventArgs e)
     {
-      var s = new StringFormat();
+      // Disposed when OnPaint returns, so no native format is left for the finalizer.
+      using var s = new StringFormat();
       s.Alignment = StringAlignment.Near;
       s.LineAlignment = StringAlignment.Center;
 
@@ -193,7 +195,7 @@ namespace FenneVan.CommConfig
 
       using (var brush = new SolidBrush(f))
       {
-        var r = (RectangleF)this.Bounds;
+        var r = (RectangleF)this.ClientRectangle;
 
         e.Graphics.DrawString(IsExpanded ? "－" : "＋", this.Font, brush, r, s);
         // Drawn at the same origin as the sign, so the two overlap.
@@ -207,7 +209,7 @@ namespace FenneVan.CommConfig
 
       using (var pen = new Pen(LineColor, 2))
       {
-        var r = (RectangleF)this.Bounds;
+        var r = (RectangleF)this.ClientRectangle;
 
         // Moves the bottom line up one pixel so more of the 2-pixel pen falls inside the control.
         r.Height -= 1;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 using System.Text;
@@ -84,9 +85,9 @@ namespace FenneVan.Controls
             public override void Write(XmlTextWriter w)
             {
                 w.WriteStartElement("IconStyle");
-                // Float and double values use the current culture's ToString, so the decimal
-                // separator depends on the machine running the code.
-                w.WriteElementString("scale", Scale.ToString());
+                // Numbers are written in the invariant culture, because KML takes only '.' as the
+                // decimal separator.
+                w.WriteElementString("scale", Scale.ToString(CultureInfo.InvariantCulture));
                 w.WriteElementString("heading", Heading.ToString());
                 w.WriteStartElement("Icon");
                 w.WriteElementString("href", IconUrl);
@@ -101,7 +102,7 @@ namespace FenneVan.Controls
             public override void Write(XmlTextWriter w)
             {
                 w.WriteStartElement("LabelStyle");
-                w.WriteElementString("scale", Scale.ToString());
+                w.WriteElementString("scale", Scale.ToString(CultureInfo.InvariantCulture));
                 w.WriteEndElement();  //LabelStyle
             }
 
@@ -193,12 +194,12 @@ namespace FenneVan.Controls
                 public override void Write(XmlTextWriter w)
                 {
                     w.WriteStartElement("LookAt");
-                    w.WriteElementString("longitude", coords.Longitude.ToString());
-                    w.WriteElementString("latitude", coords.Latitude.ToString());
-                    w.WriteElementString("altitude", coords.Altitude.ToString());
-                    w.WriteElementString("heading", heading.ToString());
-                    w.WriteElementString("tilt", tilt.ToString());
-                    w.WriteElementString("range", range.ToString());
+                    w.WriteElementString("longitude", coords.Longitude.ToString(CultureInfo.InvariantCulture));
+                    w.WriteElementString("latitude", coords.Latitude.ToString(CultureInfo.InvariantCulture));
+                    w.WriteElementString("altitude", coords.Altitude.ToString(CultureInfo.InvariantCulture));
+                    w.WriteElementString("heading", heading.ToString(CultureInfo.InvariantCulture));
+                    w.WriteElementString("tilt", tilt.ToString(CultureInfo.InvariantCulture));
+                    w.WriteElementString("range", range.ToString(CultureInfo.InvariantCulture));
                     w.WriteEndElement();  //LookAt
                 }
             }
@@ -209,9 +210,9 @@ namespace FenneVan.Controls
                 public override void Write(XmlTextWriter w)
                 {
                     w.WriteStartElement("Point");
-                    // This writes longitude first, then latitude. Here the three values are
-                    // separated by spaces, not the commas used in LineString.
-                    w.WriteElementString("coordinates", $"{coords.Longitude} {coords.Latitude} {coords.Altitude}");
+                    // This writes longitude first, then latitude, as one tuple separated by commas,
+                    // the same as in LineString.
+                    w.WriteElementString("coordinates", FormattableString.Invariant($"{coords.Longitude},{coords.Latitude},{coords.Altitude}"));
                     w.WriteEndElement();  //Point
                 }
             }
@@ -235,7 +236,7 @@ namespace FenneVan.Controls
                     // empty list gives an empty coordinates element.
                     StringBuilder sb = new StringBuilder(Coordinates.Count * 40);
                     foreach (KmlCoord coord in Coordinates)
-                        sb.AppendFormat("{0},{1},{2} ", coord.Longitude, coord.Latitude, coord.Altitude);
+                        sb.AppendFormat(CultureInfo.InvariantCulture, "{0},{1},{2} ", coord.Longitude, coord.Latitude, coord.Altitude);
                     w.WriteElementString("coordinates", sb.ToString());
                     w.WriteEndElement();  //LineString
                 }
@@ -260,7 +261,7 @@ namespace FenneVan.Controls
                     }
                     foreach (CoordWhen coord in Coords)
                     {
-                        w.WriteElementString("gx:coord", $"{coord.Coord.Longitude} {coord.Coord.Latitude} {coord.Coord.Altitude}");
+                        w.WriteElementString("gx:coord", FormattableString.Invariant($"{coord.Coord.Longitude} {coord.Coord.Latitude} {coord.Coord.Altitude}"));
                     }
 
                     w.WriteEndElement();  //gx:Track
@@ -315,10 +316,10 @@ namespace FenneVan.Controls
 
         public static string ColorToCode(Color c)
         {
-            // KML colour is aabbggrr, so the bytes go alpha, blue, green, red rather than the RGB
-            // order of Color. For example, opaque pure red (A=255,R=255,G=0,B=0) becomes
-            // "#FF0000FF".
-            return string.Format("#{0:X2}{1:X2}{2:X2}{3:X2}", c.A, c.B, c.G, c.R);
+            // KML colour is aabbggrr with no prefix, so the bytes go alpha, blue, green, red rather
+            // than the RGB order of Color. For example, opaque pure red (A=255,R=255,G=0,B=0)
+            // becomes "FF0000FF".
+            return string.Format("{0:X2}{1:X2}{2:X2}{3:X2}", c.A, c.B, c.G, c.R);
         }
     }
 }

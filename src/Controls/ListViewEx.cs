@@ -354,7 +354,7 @@ namespace FenneVan.Controls
 
         /// <summary>
         /// Returns false only when a handler cancels; Escape (Cancel true) skips the event and
-        /// still writes the editor's text back into the cell.
+        /// discards the editor's text, leaving the cell as it was.
         /// </summary>
         private bool EndEdit(bool Cancel = false)
         {
@@ -390,9 +390,9 @@ namespace FenneVan.Controls
             }
 
             ctrl.Hide();
-            // The cell keeps whatever text the editor holds, which for a DropDownList may be empty
-            // when nothing is chosen.
-            this.Items[EditingRow].SubItems[EditingColumn].Text = text;
+            // A completed edit puts the editor's text into the cell, which for a DropDownList may
+            // be empty when nothing is chosen.
+            if (!Cancel) this.Items[EditingRow].SubItems[EditingColumn].Text = text;
             EditingMode = EditModes.None;
             EditingRow = -1;
             EditingColumn = -1;
@@ -591,7 +591,7 @@ namespace FenneVan.Controls
         }
         /// <summary>
         /// Each selected row becomes one tab-separated line ending in CRLF; an empty selection
-        /// places an empty string on the clipboard.
+        /// empties the clipboard, since SetText does not take an empty string.
         /// </summary>
         public void CopyItems()
         {
@@ -606,7 +606,7 @@ namespace FenneVan.Controls
                 }
                 cb += Tools.CreateDelimiteredString(items.ToArray(), '\t') + "\r\n";
             }
-            Clipboard.SetText(cb);
+            if (cb.Length == 0) Clipboard.Clear(); else Clipboard.SetText(cb);
             OnCopyItems?.Invoke(this, new EventArgs());
         }
 

@@ -72,6 +72,10 @@ namespace FenneVan.L1S
                         // "12", not "0x0C" or "012".
                         if(Data[1].Length == 0)
                             continue;
+                        if (CodeDefinition == null)
+                        {
+                            throw new ApplicationException("コード定義の読込みでエラーが発生しました。\n定義 \"" + Data[1] + "=" + Data[2] + "\" の前に定義名がありません。");
+                        }
                         // Duplicate codes within one list throw rather than overwrite.
                         if (CodeDefinition.ContainsKey(Data[1]))
                         {

@@ -242,7 +242,7 @@ namespace FenneVan.L1S
 		{
 			DisasterType Dc = Items[ID];
 			// Each list is capped by DcReportOutputLineCount, and the oldest row is dropped first.
-			if (Dc.Items.Count > Program.Config.DcReportOutputLineCount) {
+			if (Dc.Items.Count >= Program.Config.DcReportOutputLineCount) {
 				Dc.Items.RemoveAt (0);
 			}
 

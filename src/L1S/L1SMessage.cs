@@ -135,6 +135,9 @@ namespace FenneVan.L1S
         public override string ToString()
         {
             string RetVal = "";
+            // A message that no match key fits has no fields, so its text is empty.
+            if (!IsSupportedFormat)
+                return RetVal;
             for (int i = 0; i < FieldsDefinitionToParse.Count; i++)
             {
                 RetVal += FieldsDefinitionToParse[i].ToString() + " = ";

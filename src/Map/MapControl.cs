@@ -39,6 +39,9 @@ namespace FenneVan.Map
         this.Browser.CreationProperties = new Microsoft.Web.WebView2.WinForms.CoreWebView2CreationProperties();
         this.Browser.CreationProperties.UserDataFolder = d;
         await this.InitializeWebView2();
+        // Without the runtime there is no browser core, and the map stays blank.
+        if (Browser.CoreWebView2 == null)
+          return;
         // ブラウザを初期化して、<GOOGLEAPIKEY>を置換します。
         using (StreamReader r = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream(this.HtmlName), Encoding.GetEncoding("shift_jis")))
         {
@@ -67,9 +70,9 @@ namespace FenneVan.Map
         string s = "マップ表示に必要なコンポーネントがインストールされていません。インストールしますか。";
         if (MessageBox.Show(this, s, Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
           return;
-        System.Diagnostics.Process p = System.Diagnostics.Process.Start(Path.Combine(Program.AppDataDirectory, "MicrosoftEdgeWebview2Setup.exe"));
         // Blocks the UI thread until the installer exits; the map stays blank until restart.
-        p.WaitForExit();
+        using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(Path.Combine(Program.AppDataDirectory, "MicrosoftEdgeWebview2Setup.exe")))
+          p.WaitForExit();
         s = "QZTOOLSを再起動してください。";
         MessageBox.Show(this, s, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
       }

@@ -52,8 +52,10 @@ namespace FenneVan.Map
 
     private void MapForm_FormClosing(object sender, FormClosingEventArgs e)
     {
-      // Closing only hides the form, so the instance, the loaded map and its tracks survive for
-      // the next Show.
+      // Closing by the user only hides the form, so the instance, the loaded map and its tracks
+      // survive for the next Show. Application exit and shutdown still close it.
+      if (e.CloseReason != CloseReason.UserClosing)
+        return;
       e.Cancel = true;
       Hide();
     }

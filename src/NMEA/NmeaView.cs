@@ -431,7 +431,7 @@ namespace FenneVan.NMEA
                 SaveFileDialog dlg      = new SaveFileDialog
                 {
                     FileName            = DateTime.Now.ToString("yyyyMMdd-HHmmss") + ".nmea",
-                    Filter              = "NMEAファイル|*.nmea|テキストファイル|*.*|すべてのファイル|*.*",
+                    Filter              = "NMEAファイル|*.nmea|テキストファイル|*.txt|すべてのファイル|*.*",
                     ShowHelp            = false
                 };
                 // Cancelling keeps the previous file name and the save button state.
@@ -490,11 +490,18 @@ namespace FenneVan.NMEA
                 // The name is kept only while recording is active.
                 NmeaFileNameToSave                  = null;
                 // Each writer is cleared before its stream, so that a writer flushing on release
-                // still has an open stream.
-                NmeaFileStreamWriter.Clear();
-                NmeaFileStream.Clear();
-                UbxFileStreamWriter.Clear();
-                UbxFileStream.Clear();
+                // still has an open stream. Each writer is locked as the parser thread locks it
+                // while writing, so no write meets a disposed writer.
+                lock (NmeaFileStreamWriter)
+                {
+                    NmeaFileStreamWriter.Clear();
+                    NmeaFileStream.Clear();
+                }
+                lock (UbxFileStreamWriter)
+                {
+                    UbxFileStreamWriter.Clear();
+                    UbxFileStream.Clear();
+                }
 
                 StopNmeaButton.Enabled              = false;
                 SaveNmeaButton.Enabled              = true;
@@ -518,14 +525,17 @@ namespace FenneVan.NMEA
         {
             try
             {
-                if (NmeaFileStreamWriter.Value == null)
+                lock (NmeaFileStreamWriter)
                 {
-                    return;
+                    if (NmeaFileStreamWriter.Value == null)
+                    {
+                        return;
+                    }
+                    NmeaFileStreamWriter.Value.Write(Message);
+                    // Every sentence is flushed at once, so the file holds everything received up
+                    // to the moment recording stops.
+                    NmeaFileStreamWriter.Value.Flush();
                 }
-                NmeaFileStreamWriter.Value.Write(Message);
-                // Every sentence is flushed at once, so the file holds everything received up to
-                // the moment recording stops.
-                NmeaFileStreamWriter.Value.Flush();
 
                 // This handler is not marshalled, so the file write happens on the parser's
                 // thread. Only the timer start is posted to the UI thread.
@@ -556,12 +566,15 @@ namespace FenneVan.NMEA
                     return;
                 }
 
-                if (UbxFileStreamWriter.Value == null)
+                lock (UbxFileStreamWriter)
                 {
-                    return;
+                    if (UbxFileStreamWriter.Value == null)
+                    {
+                        return;
+                    }
+                    UbxFileStreamWriter.Value.Write(RawData);
+                    UbxFileStreamWriter.Value.Flush();
                 }
-                UbxFileStreamWriter.Value.Write(RawData);
-                UbxFileStreamWriter.Value.Flush();
 
                 if (!SaveNmeaBlinkTimer.Enabled)
                 {

@@ -300,7 +300,7 @@ namespace FenneVan.NmeaToKml {
             int hhmmss = (int)(Time / 10000);
             int mm = (int)((Time - hhmmss * 10000) / 100);
             int ss = (int)(Time - hhmmss * 10000 - mm * 100);
-            int fs = (int)((Time - hhmmss * 10000 - mm * 100 - ss) * 100);
+            int fs = (int)((Time - hhmmss * 10000 - mm * 100 - ss) * 1000);
             return new DateTime(1900, 1, 1, hhmmss, mm, ss, fs, DateTimeKind.Utc);
         }
 
@@ -354,8 +354,9 @@ namespace FenneVan.NmeaToKml {
         /// スクロールバーの値を日時表示に変換します。
         /// </summary>
         private string DateTimeRange_FormatValue(long value) {
-            // Year 1900 marks a range built from NMEA times of day only.
-            if (StartTime.Year == 1900) {
+            // Year 1900 marks a range built from NMEA times of day only. StartTime is local time,
+            // so the year is read back in UTC, where west of UTC it is not moved into 1899.
+            if (StartTime.ToUniversalTime().Year == 1900) {
                 // With no real date, the value is shown as elapsed time: value seconds times
                 // 10,000,000 ticks, so 3725 shows as 00.01:02:05.
                 return TimeSpan.FromTicks(value * 10L * 1000 * 1000).ToString(@"dd\.hh\:mm\:ss");

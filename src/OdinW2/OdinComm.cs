@@ -26,9 +26,10 @@ namespace FenneVan.OdinW2 {
 
         public void Close() {
             if( Port == null ) return;
-            if( ! Port.IsOpen ) return;
-            // A port that exists but is not open is left undisposed here.
-            Port.Close(); Port.Dispose(); Port = null;
+            // A port that failed to open or has dropped is disposed too, and its handler removed.
+            if( Port.IsOpen ) Port.Close();
+            Port.DataReceived -= Port_DataReceived;
+            Port.Dispose(); Port = null;
         }
 
         private void Port_DataReceived( object sender, SerialDataReceivedEventArgs e ) {

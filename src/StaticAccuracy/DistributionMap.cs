@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
@@ -169,13 +170,15 @@ namespace FenneVan.StaticAccuracy
 			{
 				return;
 			}
-			OnNmea(Message);
+			// Lngs is the lock that OnNmea, ClearData and Dispose share, so the lists and the log
+			// are never changed by two threads at once.
+			lock (Lngs) OnNmea(Message);
 		}
 
 		public void Parser_OnNmeaMessageForFile(string Message)
 		{
 			// Unlike the comm handler, this one ignores EnablePlot.
-			OnNmea(Message);
+			lock (Lngs) OnNmea(Message);
 		}
 
 		private void OnNmea(string Message)
@@ -198,12 +201,13 @@ namespace FenneVan.StaticAccuracy
 					return;
 				}
 				double num;
-				if (!double.TryParse(array[2], out num))
+				// NMEA numbers always use '.', whatever the machine's culture.
+				if (!double.TryParse(array[2], NumberStyles.Float, CultureInfo.InvariantCulture, out num))
 				{
 					return;
 				}
 				double num2;
-				if (!double.TryParse(array[4], out num2))
+				if (!double.TryParse(array[4], NumberStyles.Float, CultureInfo.InvariantCulture, out num2))
 				{
 					return;
 				}
@@ -222,7 +226,7 @@ namespace FenneVan.StaticAccuracy
 				double num3 = Tools.NmeaDmsToDeg(array[2]) * (double)((array[3] == "N") ? 1 : (-1));
 				double num4 = Tools.NmeaDmsToDeg(array[4]) * (double)((array[5] == "E") ? 1 : (-1));
 				float result;
-				if (!float.TryParse(array[9], out result))
+				if (!float.TryParse(array[9], NumberStyles.Float, CultureInfo.InvariantCulture, out result))
 				{
 					return;
 				}
@@ -230,12 +234,12 @@ namespace FenneVan.StaticAccuracy
 				// The F1 format then prints these ints with a trailing ".0".
 				int num5 = (int)(result * 1000f);
 				float result2;
-				if (!float.TryParse(array[11], out result2))
+				if (!float.TryParse(array[11], NumberStyles.Float, CultureInfo.InvariantCulture, out result2))
 				{
 					return;
 				}
 				int num6 = (int)(result2 * 1000f);
-				text += string.Format("{0:F8},{1:F8},{2:F1},{3:F1},", num3, num4, num5, num6);
+				text += string.Format(CultureInfo.InvariantCulture, "{0:F8},{1:F8},{2:F1},{3:F1},", num3, num4, num5, num6);
 				// The origin is fixed only while no points are stored, so every later fix is
 				// measured against the first fix or the configured truth point until the data is
 				// cleared.
@@ -258,7 +262,7 @@ namespace FenneVan.StaticAccuracy
 				// Both axes are scaled by 1000 and truncated, and Y is negated, so 0.0123 gives 12
 				// on X and -12 on Y.
 				int num8 = (int)(Y * -1000.0);
-				text += string.Format("{0:F8},{1:F8}", num7, num8);
+				text += string.Format(CultureInfo.InvariantCulture, "{0:F8},{1:F8}", num7, num8);
 				StaticAccuracyGraphBase.Add(num7, num8, num5);
 				Lngs.Add(num4);
 				Lats.Add(num3);
@@ -308,30 +312,35 @@ namespace FenneVan.StaticAccuracy
 
 		public void ClearData()
 		{
-			StaticAccuracyGraphBase.Clear();
-			Lats.Clear();
-			Lngs.Clear();
-			GZs.Clear();
-			Count = 0;
-			Average = 0.0;
-			AverageX = 0.0;
-			AverageY = 0.0;
-			AverageZ = 0.0;
-			MaxDeviation = 0.0;
-			MaxDeviationX = 0.0;
-			MaxDeviationY = 0.0;
-			MaxDeviationZ = 0.0;
-			StdDeviation = 0.0;
-			StdDeviationX = 0.0;
-			StdDeviationY = 0.0;
-			StdDeviationZ = 0.0;
-			Rms = 0.0;
-			RmsX = 0.0;
-			RmsY = 0.0;
-			RmsZ = 0.0;
-			Refresh();
-			Calc();
-			ReopenLogFile();
+			// Taken so that a fix arriving on the parser thread waits until the lists and the log
+			// have been replaced.
+			lock (Lngs)
+			{
+				StaticAccuracyGraphBase.Clear();
+				Lats.Clear();
+				Lngs.Clear();
+				GZs.Clear();
+				Count = 0;
+				Average = 0.0;
+				AverageX = 0.0;
+				AverageY = 0.0;
+				AverageZ = 0.0;
+				MaxDeviation = 0.0;
+				MaxDeviationX = 0.0;
+				MaxDeviationY = 0.0;
+				MaxDeviationZ = 0.0;
+				StdDeviation = 0.0;
+				StdDeviationX = 0.0;
+				StdDeviationY = 0.0;
+				StdDeviationZ = 0.0;
+				Rms = 0.0;
+				RmsX = 0.0;
+				RmsY = 0.0;
+				RmsZ = 0.0;
+				Refresh();
+				Calc();
+				ReopenLogFile();
+			}
 		}
 
 		public void SaveLogFile(string FileName)
@@ -351,6 +360,14 @@ namespace FenneVan.StaticAccuracy
 				buffer2 = StaticAccuracyGraphBase.vHeights.ToArray();
 			}
 			Count = buffer.Length;
+			// With no points the statistics stay at the zeros ClearData set, and the coordinate
+			// averages are zeroed too; listeners are still told.
+			if (Count == 0)
+			{
+				AverageLng = AverageLat = AverageGoidZ = 0.0;
+				this.OnStatics?.Invoke(this, new EventArgs());
+				return;
+			}
 			double num = 0.0;
 			double num2 = 0.0;
 			double num3 = 0.0;
@@ -364,8 +381,6 @@ namespace FenneVan.StaticAccuracy
 				num4 += (double)buffer2[i];
 				num += Math.Sqrt(num5 * num5 + num6 * num6);
 			}
-			// With no points this is 0/0, so every average, deviation and RMS becomes NaN.
-			// ClearData ends up with NaN here, not its zeros.
 			Average = num / (double)Count;
 			AverageX = num2 / (double)Count;
 			AverageY = num3 / (double)Count;
@@ -629,6 +644,19 @@ namespace FenneVan.StaticAccuracy
 			if (disposing && components != null)
 			{
 				components.Dispose();
+			}
+			if (disposing)
+			{
+				// Later fixes no longer reach the disposed control, and the log file is closed.
+				if (Program.MainForm != null)
+				{
+					Program.MainForm.UBlox.Parser.OnNmeaMessage -= Parser_OnNmeaMessageForComm;
+				}
+				lock (Lngs)
+				{
+					LogFileWriter?.Dispose();
+					LogFileWriter = null;
+				}
 			}
 			base.Dispose(disposing);
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -26,8 +27,8 @@ namespace FenneVan.StaticAccuracy
 
         public static void Add(int vX, int vY, int vZ)
         {
-            // vPoints is the lock object for both lists and all bound fields. Clear does not take
-            // this lock.
+            // vPoints is the lock object for both lists and all bound fields. Clear takes the same
+            // lock.
             lock (vPoints)
             {
                 // The first sample sets every bound. A later Add after Clear sees Count == 0 again
@@ -75,22 +76,34 @@ namespace FenneVan.StaticAccuracy
                 }
 
                 // Trims the oldest samples until there is room for one more, so the history never
-                // grows past Map.MaxPlotCount. The min/max bounds are not recomputed after a trim,
-                // so they still cover the dropped samples.
+                // grows past Map.MaxPlotCount. When a dropped sample lay on a min/max bound, the
+                // bounds are recomputed below, so they cover only the samples kept.
+                bool trimmed = false;
                 while (vPoints.Count >= Map.MaxPlotCount)
                 {
+                    trimmed |= vPoints[0].X == vMinValueX || vPoints[0].X == vMaxValueX || vPoints[0].Y == vMinValueY || vPoints[0].Y == vMaxValueY;
                     vPoints.RemoveAt(0);
                     // The guard keeps a short vHeights from throwing. Both lists are appended
                     // together below, so they normally stay the same length and PlotValue can use
                     // one index for both.
                     if (vHeights.Count > 0)
                     {
+                        trimmed |= vHeights[0] == vMinValueZ || vHeights[0] == vMaxValueZ;
                         vHeights.RemoveAt(0);
                     }
                 }
 
                 vPoints.Add(new Point(vX, vY));
                 vHeights.Add(vZ);
+                if (trimmed)
+                {
+                    vMinValueX = vPoints.Min(p => p.X);
+                    vMaxValueX = vPoints.Max(p => p.X);
+                    vMinValueY = vPoints.Min(p => p.Y);
+                    vMaxValueY = vPoints.Max(p => p.Y);
+                    vMinValueZ = vHeights.Min();
+                    vMaxValueZ = vHeights.Max();
+                }
             }
         }
 
@@ -98,8 +111,12 @@ namespace FenneVan.StaticAccuracy
 
         public static void Clear()
         {
-            vPoints.Clear();
-            vHeights.Clear();
+            // Under the lock Add and the painting hold, so both lists are emptied together.
+            lock (vPoints)
+            {
+                vPoints.Clear();
+                vHeights.Clear();
+            }
         }
 
         /// <summary>
@@ -154,15 +171,16 @@ namespace FenneVan.StaticAccuracy
             return "分布図";
         }
         /// <summary>
-        /// Points are drawn before the grid, so the grid lines are painted over the track.
+        /// The grid is drawn before the points, so the track and markers stay on top, as in the
+        /// other graphs.
         /// </summary>
         public override void Draw(Graphics g, Rectangle sRect)
         {
             try
             {
                 ChangeScale(g, sRect);
-                DrawPoints(g, sRect);
                 DrawBackground(g, sRect);
+                DrawPoints(g, sRect);
             }
             catch (Exception x)
             {
@@ -242,7 +260,7 @@ namespace FenneVan.StaticAccuracy
             {
                 float fX, fY;
                 int nGM5 = vGuage * 5;
-                StringFormat sfRotated = new StringFormat(StringFormatFlags.NoWrap);
+                using StringFormat sfRotated = new StringFormat(StringFormatFlags.NoWrap);
                 sfRotated.Alignment = StringAlignment.Center;
                 sfRotated.LineAlignment = StringAlignment.Center;
 
@@ -405,7 +423,7 @@ namespace FenneVan.StaticAccuracy
 
         public void DrawBackground(Graphics g, Rectangle sRect)
         {
-            StringFormat sfRotated = new StringFormat(StringFormatFlags.NoWrap);
+            using StringFormat sfRotated = new StringFormat(StringFormatFlags.NoWrap);
             sfRotated.Alignment = StringAlignment.Far;
             sfRotated.LineAlignment = StringAlignment.Center;
             using (Font ft = new Font("Consolas", 10))

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using FenneVan.CommConfig;
 using Xunit;
@@ -142,6 +144,79 @@ namespace FenneVan.Tests
                 foreach (var pair in CommConfigPanelBase.NewValues) { saved[pair.Key] = pair.Value; }
             }
             Assert.Equal(values.OrderBy(p => p.Key), saved.OrderBy(p => p.Key));
+        }
+
+        [Fact]
+        public void BoxPanelsRejectBadNumbersBeforeStoringAnyValue()
+        {
+            var edits = new (CommConfigPanelBase panel, string edit)[]
+            {
+                (Panel<CommLocHisConfigPanel>(), "LocHisHoursEdit"),
+                (Panel<CommSdLoggingConfigPanel>(), "SdLoggingFreeSizeEdit"),
+                (Panel<CommTransConfigPanel>(), "UdpPortEdit"),
+            };
+            foreach (var (panel, edit) in edits)
+            {
+                CommConfigPanelBase.NewValues.Clear();
+                panel.Controls.Find(edit, true).Single().Text = "";
+                Assert.Throws<ApplicationException>(() => panel.OnBeforeValueSaved());
+                Assert.Empty(CommConfigPanelBase.NewValues);
+            }
+        }
+
+        static object Call(object target, string name, params object[] args)
+        {
+            return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic, null, args.Select(a => a.GetType()).ToArray(), null).Invoke(target, args);
+        }
+
+        [Fact]
+        public void HeaderBelowOtherControlsPaintsAndTakesItsSignClickWhereItStands()
+        {
+            using (var form = new Form() { Size = new Size(400, 200) })
+            {
+                var header = new PanelHeaderLabel() { Text = "全般" };
+                form.Controls.Add(header);
+                form.Controls.Add(new Panel() { Dock = DockStyle.Top, Height = 40 });
+                form.Show();
+                Application.DoEvents();
+                Assert.Equal(40, header.Top);
+
+                using (var bitmap = new Bitmap(header.Width, header.Height))
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    g.Clear(Color.Magenta);
+                    var args = new PaintEventArgs(g, header.ClientRectangle);
+                    Call(header, "OnPaintBackground", args);
+                    Call(header, "OnPaint", args);
+                    Assert.Equal(header.BackColor.ToArgb(), bitmap.GetPixel(header.Width - 5, 5).ToArgb());
+                    var background = bitmap.GetPixel(header.Width - 5, 5);
+                    // the sign, inside the border lines
+                    Assert.Contains(Enumerable.Range(3, header.Font.Height - 3).SelectMany(x => Enumerable.Range(2, header.Height - 5).Select(y => bitmap.GetPixel(x, y))), c => c != background);
+                }
+
+                int clicks = 0;
+                header.ClickButton += (s, e) => clicks++;
+                Cursor.Position = header.PointToScreen(new Point(3, header.Height / 2));
+                Call(header, "OnClick", EventArgs.Empty);
+                Assert.Equal(1, clicks);
+            }
+        }
+
+        [Fact]
+        public void KeyEditorKeepsTheCellOnEscapeAndTakesTheTextOnReturn()
+        {
+            Form.Show();
+            var panel = Panel<CommF9pConfigPanel>();
+            panel.CollapseExpandWindow(true);
+            var list = (FenneVan.Controls.ListViewEx)typeof(CommF9pConfigPanel).GetField("KeyList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(panel);
+            var editor = (TextBox)typeof(FenneVan.Controls.ListViewEx).GetField("EditTextBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(list);
+            foreach (var (key, typed, expected) in new[] { (System.Windows.Forms.Keys.Escape, "123", ""), (System.Windows.Forms.Keys.Return, "7", "7") })
+            {
+                Call(list, "StartEdit", 0, 2);
+                editor.Text = typed;
+                Call(list, "EditControl_KeyDown", editor, new KeyEventArgs(key));
+                Assert.Equal(expected, list.Items[0].SubItems[2].Text);
+            }
         }
 
         [Fact]

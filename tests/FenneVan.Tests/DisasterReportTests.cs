@@ -92,17 +92,20 @@ namespace FenneVan.Tests
             unknown[10] = (byte)((50 << 2) | (unknown[10] & 3));
             Form.UBlox.Parser.Parse(Form.UBlox.CreateSendData(0x02, 0x13, gps).Concat(Form.UBlox.CreateSendData(0x02, 0x13, unknown)).ToArray());
             Assert.Empty(Rows(-1));
+            var blank = new L1SMessage(new byte[32]);
+            Assert.False(blank.IsSupportedFormat);
+            Assert.Equal("", blank.ToString());
 
             Program.Config.DcReportOutputLineCount = 2;
             for (int i = 0; i < 3; i++) { Form.UBlox.Parser.Parse(Sample); }
-            Assert.Equal(3, Rows(-1).Count);
-            Assert.Equal(3, Rows(5).Count);
+            Assert.Equal(2, Rows(-1).Count);
+            Assert.Equal(2, Rows(5).Count);
             Assert.Empty(Rows(10));
 
             var combo = (ToolStripComboBox)typeof(L1SDCReportList).GetField("TargetDisasterTypeCombo", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(List);
             combo.SelectedItem = combo.Items.Cast<L1SDCReportList.DisasterType>().Single(t => t.ID == 5);
             var view = TestApp.Find<ListView>(List).Single();
-            Assert.Equal(3, view.VirtualListSize);
+            Assert.Equal(2, view.VirtualListSize);
             Assert.Equal("津波", ((L1SDCReportList.DisasterType)combo.SelectedItem).Name);
         }
     }

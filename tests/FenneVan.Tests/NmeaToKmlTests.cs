@@ -1,7 +1,10 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
+using FenneVan.Controls;
 using System.Xml.Linq;
 using FenneVan.Controls.NmeaParserDLL;
 using FenneVan.NmeaToKml.Tasks;
@@ -98,6 +101,21 @@ namespace FenneVan.Tests
         [Fact]
         public void ConvertWritesTrackAndJoinedQualitySegmentsWithConfiguredStylesWithinThePeriod()
         {
+            // a machine whose culture writes decimal commas
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                ConvertUnderTheCurrentCulture();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        static void ConvertUnderTheCurrentCulture()
+        {
             Program.Config = new ConfigManager();
             Program.Config.LineColors[1] = "#FF0000";
             Program.Config.LineWidths[4] = 5;
@@ -122,8 +140,14 @@ namespace FenneVan.Tests
             Assert.Equal(new[] { q1[1] }, q4.Take(1));
             Assert.Equal(3, q4.Length);
             Assert.Equal(new[] { q4[2] }, q5.Take(1));
+            double[] tuple = q1[1].Split(',').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+            Assert.Equal(3, tuple.Length);
+            Assert.Equal(-(139 + 46.01 / 60), tuple[0], 9);
+            Assert.Equal(-(35 + 40.01 / 60), tuple[1], 9);
+            Assert.Matches(@"^[0-9.]+ [0-9.]+ [0-9.]+$", (string)doc.Descendants(gx + "coord").First());
+            Assert.Contains(doc.Descendants(kml + "scale"), scale => (string)scale == "1.2");
             var styles = doc.Descendants(kml + "Style").ToDictionary(s => (string)s.Attribute("id"));
-            Assert.Equal("#FF0000FF", (string)styles["line_style1"].Descendants(kml + "color").Single());
+            Assert.Equal("FF0000FF", (string)styles["line_style1"].Descendants(kml + "color").Single());
             Assert.Equal("5", (string)styles["line_style4"].Descendants(kml + "width").Single());
 
             new ConvertTask(cache, kmlPath)
@@ -133,6 +157,15 @@ namespace FenneVan.Tests
             }.DoWork();
             var whens = XDocument.Load(kmlPath).Descendants(gx + "Track").Single().Elements(kml + "when").Select(w => (string)w);
             Assert.Equal(new[] { "2026-12-14T23:59:58Z", "2026-12-14T23:59:59Z" }, whens);
+
+            var point = new KmlRoot.Placemark() { Point = new KmlRoot.Placemark.PointInfo(), LookAt = new KmlRoot.Placemark.LookAtInfo() { range = 1.5 } };
+            point.Point.coords = new KmlRoot.KmlCoord() { Longitude = 139.5, Latitude = 35.25, Altitude = 10 };
+            var root = new KmlRoot();
+            root.Placemarks.Add(point);
+            root.Write(kmlPath);
+            doc = XDocument.Load(kmlPath);
+            Assert.Equal("139.5,35.25,10", (string)doc.Descendants(kml + "coordinates").Single());
+            Assert.Equal("1.5", (string)doc.Descendants(kml + "range").Single());
         }
     }
 }

@@ -72,6 +72,54 @@ namespace FenneVan.Tests
         }
 
         [Fact]
+        public void ReopeningClosesTheEarlierLinkAndAClosedTcpLinkConnectsAgain()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string address = "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+            var ublox = new UBloxComm();
+            var sentences = new List<string>();
+            ublox.Parser.OnNmeaMessage += m => { lock (sentences) sentences.Add(m); };
+            ublox.WatchPortState = true;
+            try
+            {
+                var info = new ConnectionInfo() { Description = address, Type = ConnectionTypes.NetworkClient };
+                ublox.Open("test", info);
+                using (TcpClient first = listener.AcceptTcpClient())
+                {
+                    WaitFor(() => ublox.CommState == UBloxComm.CommStates.Opened);
+                    // connect pressed again while connected
+                    ublox.Open("test", info);
+                    using (TcpClient second = listener.AcceptTcpClient())
+                    {
+                        first.ReceiveTimeout = 5000;
+                        Assert.Equal(0, first.GetStream().Read(new byte[1], 0, 1));
+                        byte[] gga = Encoding.ASCII.GetBytes("$GNGGA,031500.00*00\r\n");
+                        second.GetStream().Write(gga, 0, gga.Length);
+                        WaitFor(() => { lock (sentences) return sentences.Count == 1; });
+                    }
+                }
+
+                var comm = new TcpClientComm();
+                comm.Open(address);
+                listener.AcceptTcpClient().Close();
+                comm.Close();
+                comm.Open(address);
+                using (TcpClient again = listener.AcceptTcpClient())
+                {
+                    Assert.True(comm.IsOpen());
+                }
+                comm.Close();
+            }
+            finally
+            {
+                ublox.WatchPortState = false;
+                ublox.Close();
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void PortListKeepsOnlyComNamesInRangeSortedByNumber()
         {
             string dir = TestPaths.NewTempDirectory();
@@ -89,6 +137,9 @@ namespace FenneVan.Tests
                 Assert.Equal(new[] { 3, 12 }, list.Select(p => p.PortNo));
                 Assert.Equal("/dev/null (COM3)", list[0].ToString());
                 Assert.False(list[0].IsBluetoothDevice);
+                var copy = (SerialPortInfoList)list.Clone();
+                list.Clear();
+                Assert.Equal(new[] { "COM3", "COM12" }, copy.Select(p => p.PortName));
             }
             finally
             {

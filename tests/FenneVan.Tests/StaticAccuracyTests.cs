@@ -1,6 +1,9 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using FenneVan.StaticAccuracy;
 using Xunit;
@@ -138,6 +141,38 @@ namespace FenneVan.Tests
             Assert.Equal(0, Map.Count);
             Assert.Empty(StaticAccuracyGraphBase.vPoints);
             Assert.Equal(0, new FileInfo(log).Length);
+        }
+
+        [Fact]
+        public void FixesAreReadAndLoggedWithDecimalPointsUnderACommaCulture()
+        {
+            Map.CenterType = DistributionMap.CenterTypes.First;
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Feed(Fixes[0], Fixes[1]);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Equal(new[] { new System.Drawing.Point(0, 0), new System.Drawing.Point(0, -3698) }, StaticAccuracyGraphBase.vPoints);
+            Assert.Equal(40250, Map.AverageZ, 6);
+            string saved = Path.Combine(TestPaths.NewTempDirectory(), "saved.log");
+            Map.SaveLogFile(saved);
+            Assert.StartsWith("03:15:01.000,35.66670000,139.76666667,40500.0,36700.0,0.00000000,-3698.00000000", File.ReadAllLines(saved)[1]);
+        }
+
+        [Fact]
+        public void DisposedMapTakesNoMoreFixesFromTheReceiver()
+        {
+            Map.EnablePlot = true;
+            Form.UBlox.Parser.Parse(Encoding.ASCII.GetBytes(Fixes[0]));
+            Assert.Single(StaticAccuracyGraphBase.vPoints);
+            Map.Dispose();
+            Form.UBlox.Parser.Parse(Encoding.ASCII.GetBytes(Fixes[1]));
+            Assert.Single(StaticAccuracyGraphBase.vPoints);
         }
     }
 }
