@@ -371,6 +371,23 @@ namespace FenneVan.CommConfig
         }
 
         //
+        // cohacモードを抜ける
+        //
+        private void WriteExit()
+        {
+            // Called from finally blocks, so a failed write is shown instead of thrown: a worker
+            // still resets its state, and a click handler does not fail.
+            try
+            {
+                port.Write("exit\r\n");
+            }
+            catch (Exception ex)
+            {
+                MainForm.ShowError(ex);
+            }
+        }
+
+        //
         // 受信ダンプ
         //
         private void DumpCommandLine(string Message)
@@ -549,16 +566,8 @@ namespace FenneVan.CommConfig
                 if (port.IsOpen)
                 {
                     // This leaves the cohac mode entered by the helpers. It is sent even after a
-                    // failure, whenever the port is still open. A failed write is shown, and the
-                    // state below is still reset.
-                    try
-                    {
-                        port.Write("exit\r\n");
-                    }
-                    catch (Exception ex)
-                    {
-                        MainForm.ShowError(ex);
-                    }
+                    // failure, whenever the port is still open.
+                    WriteExit();
                 }
                 OnGetConfigStateChange(false);
                 CommandProcessing = false;
@@ -794,14 +803,7 @@ namespace FenneVan.CommConfig
             {
                 if (port.IsOpen)
                 {
-                    try
-                    {
-                        port.Write("exit\r\n");
-                    }
-                    catch (Exception ex)
-                    {
-                        MainForm.ShowError(ex);
-                    }
+                    WriteExit();
                 }
                 OnSetConfigStateChanged(false);
                 CommandProcessing = false;
@@ -877,16 +879,8 @@ namespace FenneVan.CommConfig
             }
             finally
             {
-                // exit is written even if the reset step threw. A failed write is shown instead of
-                // leaving the click handler.
-                try
-                {
-                    port.Write("exit\r\n");
-                }
-                catch (Exception ex)
-                {
-                    MainForm.ShowError(ex);
-                }
+                // exit is written even if the reset step threw.
+                WriteExit();
             }
         }
 
@@ -1059,14 +1053,7 @@ namespace FenneVan.CommConfig
             {
                 if (port.IsOpen)
                 {
-                    try
-                    {
-                        port.Write("exit\r\n");
-                    }
-                    catch (Exception ex)
-                    {
-                        MainForm.ShowError(ex);
-                    }
+                    WriteExit();
                 }
                 CommandProcessing = false;
                 thread = null;
@@ -1229,14 +1216,7 @@ namespace FenneVan.CommConfig
             {
                 if (port.IsOpen)
                 {
-                    try
-                    {
-                        port.Write("exit\r\n");
-                    }
-                    catch (Exception ex)
-                    {
-                        MainForm.ShowError(ex);
-                    }
+                    WriteExit();
                 }
                 CommandProcessing = false;
                 thread = null;
