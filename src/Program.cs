@@ -51,7 +51,7 @@ namespace FenneVan
       //.NETでWeb画面を開くのにIEのバージョンの互換性に関する記述
       RegistryKey key = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION");
       key.SetValue(Path.GetFileName(Application.ExecutablePath),
-        unchecked((int)0x2AF9), RegistryValueKind.DWord);
+        0x2AF9, RegistryValueKind.DWord);
       key.Close();
 
       //メインメニューを開く

@@ -19,7 +19,7 @@ namespace FenneVan
   {
     /// <summary>
     /// Turns NMEA DDMM.MMM or DDDMM.MMM into decimal degrees. For example, "3539.1234" gives 35 +
-    /// 39.1234/60 = 35.65206. The input is parsed with the current culture.
+    /// 39.1234/60 = 35.65206. The input is parsed with the invariant culture.
     /// </summary>
     public static double NmeaDmsToDeg(string NmeaDms)
     {

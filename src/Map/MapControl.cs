@@ -13,7 +13,7 @@ namespace FenneVan.Map
   public class MapControl : UserControl
   {
 
-    private IContainer components = (IContainer) null;
+    private IContainer components = null;
     public Microsoft.Web.WebView2.WinForms.WebView2 Browser;
     public int MaxTracks = 5;
     public string HtmlName = "FenneVan.Map.Google.html";
@@ -142,7 +142,7 @@ namespace FenneVan.Map
       this.Browser.ZoomFactor = 1D;
       this.AutoScaleDimensions = new SizeF(6f, 12f);
       this.AutoScaleMode = AutoScaleMode.Font;
-      this.Controls.Add((Control) this.Browser);
+      this.Controls.Add(this.Browser);
       this.Name = "MapControl";
       this.Size = new Size(694, 439);
       this.Load += new EventHandler(this.MapControl_Load);

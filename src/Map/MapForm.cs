@@ -172,14 +172,14 @@ namespace FenneVan.Map
       this.toolStrip1.Font = new Font("Meiryo UI", 12f, FontStyle.Regular, GraphicsUnit.Point, (byte) 128);
       this.toolStrip1.Items.AddRange(new ToolStripItem[8]
       {
-        (ToolStripItem)this.FollowCurPosButton,
-        (ToolStripItem)this.toolStripSeparator2,
-        (ToolStripItem)this.toolStripLabel1,
-        (ToolStripItem)this.TrackCount,
-        (ToolStripItem)this.toolStripLabel2,
-        (ToolStripItem)this.TrackType,
-        (ToolStripItem)this.SaveTrackSettingsButton,
-        (ToolStripItem)this.ClearTracks
+        this.FollowCurPosButton,
+        this.toolStripSeparator2,
+        this.toolStripLabel1,
+        this.TrackCount,
+        this.toolStripLabel2,
+        this.TrackType,
+        this.SaveTrackSettingsButton,
+        this.ClearTracks
       });
       this.toolStrip1.Location = new Point(0, 0);
       this.toolStrip1.Name = "toolStrip1";
@@ -210,7 +210,7 @@ namespace FenneVan.Map
       this.toolStripLabel2.Text = "軌跡の描画方法";
       this.TrackType.DropDownStyle = ComboBoxStyle.DropDownList;
       this.TrackType.Font = new Font("Meiryo UI", 12f, FontStyle.Regular, GraphicsUnit.Point, (byte) 128);
-      this.TrackType.Items.AddRange(new object[2]{ (object) "点", (object) "直線" });
+      this.TrackType.Items.AddRange(new object[2]{ "点", "直線" });
       this.TrackType.Name = "TrackType";
       this.TrackType.Size = new Size(105, 45);
       this.SaveTrackSettingsButton.Image = (Image) componentResourceManager.GetObject("SaveTrackSettingsButton.Image");
@@ -230,7 +230,7 @@ namespace FenneVan.Map
       this.toolStrip2.Font = new Font("Meiryo UI", 12f);
       this.toolStrip2.Items.AddRange(new ToolStripItem[1]
       {
-        (ToolStripItem) this.UpdateStatus
+        this.UpdateStatus
       });
       this.toolStrip2.Location = new Point(0, 45);
       this.toolStrip2.Name = "toolStrip2";
@@ -250,9 +250,9 @@ namespace FenneVan.Map
       this.AutoScaleDimensions = new SizeF(10f, 20f);
       this.AutoScaleMode = AutoScaleMode.Font;
       this.ClientSize = new Size(955, 481);
-      this.Controls.Add((Control) this.MapBrowser);
-      this.Controls.Add((Control) this.toolStrip2);
-      this.Controls.Add((Control) this.toolStrip1);
+      this.Controls.Add(this.MapBrowser);
+      this.Controls.Add(this.toolStrip2);
+      this.Controls.Add(this.toolStrip1);
       this.Font = new Font("Meiryo UI", 12f, FontStyle.Regular, GraphicsUnit.Point, (byte) 128);
       this.Margin = new Padding(4, 5, 4, 5);
       this.Name = "MapForm";

@@ -297,11 +297,11 @@ namespace FenneVan.NmeaToKml {
             // NMEA time is hhmmss.ss packed into one number, so 123456.5 splits into 12 h, 34 min
             // and 56 s. The hour must be 0 to 23, or the DateTime constructor throws. The date is
             // fixed at 1900-01-01 because the time carries no date.
-            int hhmmss = (int)(Time / 10000);
-            int mm = (int)((Time - hhmmss * 10000) / 100);
-            int ss = (int)(Time - hhmmss * 10000 - mm * 100);
-            int fs = (int)((Time - hhmmss * 10000 - mm * 100 - ss) * 1000);
-            return new DateTime(1900, 1, 1, hhmmss, mm, ss, fs, DateTimeKind.Utc);
+            int hh = (int)(Time / 10000);
+            int mm = (int)((Time - hh * 10000) / 100);
+            int ss = (int)(Time - hh * 10000 - mm * 100);
+            int ms = (int)((Time - hh * 10000 - mm * 100 - ss) * 1000);
+            return new DateTime(1900, 1, 1, hh, mm, ss, ms, DateTimeKind.Utc);
         }
 
         /// <summary>
@@ -359,7 +359,7 @@ namespace FenneVan.NmeaToKml {
             if (StartTime.ToUniversalTime().Year == 1900) {
                 // With no real date, the value is shown as elapsed time: value seconds times
                 // 10,000,000 ticks, so 3725 shows as 00.01:02:05.
-                return TimeSpan.FromTicks(value * 10L * 1000 * 1000).ToString(@"dd\.hh\:mm\:ss");
+                return TimeSpan.FromTicks(value * TimeSpan.TicksPerSecond).ToString(@"dd\.hh\:mm\:ss");
             }
             else {
                 return StartTime.AddSeconds(value).ToString("yyyy/MM/dd HH:mm:ss");
