@@ -195,51 +195,49 @@ namespace FenneVan.StaticAccuracy
 				{
 					return;
 				}
-				string[] array = Message.Split(new char[] { ',' });
-				if (array.Length < 15)
+				string[] fields = Message.Split(new char[] { ',' });
+				if (fields.Length < 15)
 				{
 					return;
 				}
-				double num;
 				// NMEA numbers always use '.', whatever the machine's culture.
-				if (!double.TryParse(array[2], NumberStyles.Float, CultureInfo.InvariantCulture, out num))
+				if (!double.TryParse(fields[2], NumberStyles.Float, CultureInfo.InvariantCulture, out _))
 				{
 					return;
 				}
-				double num2;
-				if (!double.TryParse(array[4], NumberStyles.Float, CultureInfo.InvariantCulture, out num2))
+				if (!double.TryParse(fields[4], NumberStyles.Float, CultureInfo.InvariantCulture, out _))
 				{
 					return;
 				}
-				if (array[1].Length != 9)
+				if (fields[1].Length != 9)
 				{
 					return;
 				}
-				int hour = int.Parse(array[1].Substring(0, 2));
-				int minute = int.Parse(array[1].Substring(2, 2));
-				int second = int.Parse(array[1].Substring(4, 2));
+				int hour = int.Parse(fields[1].Substring(0, 2));
+				int minute = int.Parse(fields[1].Substring(2, 2));
+				int second = int.Parse(fields[1].Substring(4, 2));
 				// The time field is hhmmss.ss, so its last two digits are hundredths; "123456.78"
 				// gives 12:34:56.780.
-				int millisecond = int.Parse(array[1].Substring(7, 2)) * 10;
+				int millisecond = int.Parse(fields[1].Substring(7, 2)) * 10;
 				string text = $"{hour:00}:{minute:00}:{second:00}.{millisecond:000},";
 				// Any hemisphere other than "N" or "E" is taken as south or west.
-				double num3 = Tools.NmeaDmsToDeg(array[2]) * (double)((array[3] == "N") ? 1 : (-1));
-				double num4 = Tools.NmeaDmsToDeg(array[4]) * (double)((array[5] == "E") ? 1 : (-1));
-				float result;
-				if (!float.TryParse(array[9], NumberStyles.Float, CultureInfo.InvariantCulture, out result))
+				double lat = Tools.NmeaDmsToDeg(fields[2]) * ((fields[3] == "N") ? 1 : (-1));
+				double lng = Tools.NmeaDmsToDeg(fields[4]) * ((fields[5] == "E") ? 1 : (-1));
+				float altitude;
+				if (!float.TryParse(fields[9], NumberStyles.Float, CultureInfo.InvariantCulture, out altitude))
 				{
 					return;
 				}
 				// Altitude in metres becomes whole millimetres, truncated: 12.3456 becomes 12345.
 				// The F1 format then prints these ints with a trailing ".0".
-				int num5 = (int)(result * 1000f);
-				float result2;
-				if (!float.TryParse(array[11], NumberStyles.Float, CultureInfo.InvariantCulture, out result2))
+				int altitudeMm = (int)(altitude * 1000f);
+				float geoidSeparation;
+				if (!float.TryParse(fields[11], NumberStyles.Float, CultureInfo.InvariantCulture, out geoidSeparation))
 				{
 					return;
 				}
-				int num6 = (int)(result2 * 1000f);
-				text += string.Format(CultureInfo.InvariantCulture, "{0:F8},{1:F8},{2:F1},{3:F1},", num3, num4, num5, num6);
+				int geoidSeparationMm = (int)(geoidSeparation * 1000f);
+				text += string.Format(CultureInfo.InvariantCulture, "{0:F8},{1:F8},{2:F1},{3:F1},", lat, lng, altitudeMm, geoidSeparationMm);
 				// The origin is fixed only while no points are stored, so every later fix is
 				// measured against the first fix or the configured truth point until the data is
 				// cleared.
@@ -247,8 +245,8 @@ namespace FenneVan.StaticAccuracy
 				{
 					if (CenterType == CenterTypes.First)
 					{
-						OriginLat = num3;
-						OriginLng = num4;
+						OriginLat = lat;
+						OriginLng = lng;
 					}
 					else
 					{
@@ -257,18 +255,18 @@ namespace FenneVan.StaticAccuracy
 					}
 				}
 				Console.WriteLine("count = {0}", StaticAccuracyGraphBase.vPoints.Count);
-				LatLon2XY.LonLat2XY(num4, num3, OriginLng, OriginLat, out var X, out var Y);
-				int num7 = (int)(X * 1000.0);
+				LatLon2XY.LonLat2XY(lng, lat, OriginLng, OriginLat, out var X, out var Y);
+				int xMm = (int)(X * 1000.0);
 				// Both axes are scaled by 1000 and truncated, and Y is negated, so 0.0123 gives 12
 				// on X and -12 on Y.
-				int num8 = (int)(Y * -1000.0);
-				text += string.Format(CultureInfo.InvariantCulture, "{0:F8},{1:F8}", num7, num8);
-				StaticAccuracyGraphBase.Add(num7, num8, num5);
-				Lngs.Add(num4);
-				Lats.Add(num3);
+				int yMm = (int)(Y * -1000.0);
+				text += string.Format(CultureInfo.InvariantCulture, "{0:F8},{1:F8}", xMm, yMm);
+				StaticAccuracyGraphBase.Add(xMm, yMm, altitudeMm);
+				Lngs.Add(lng);
+				Lats.Add(lat);
 				// Altitude above mean sea level plus geoid separation, both in millimetres, gives
 				// the height above the ellipsoid that is averaged into AverageGoidZ.
-				GZs.Add(num6 + num5);
+				GZs.Add(geoidSeparationMm + altitudeMm);
 				// Keeps at most MaxPlotCount - 1 coordinates; the default of 86400 is one day of
 				// fixes at one per second.
 				while (Lngs.Count >= MaxPlotCount)
@@ -350,16 +348,16 @@ namespace FenneVan.StaticAccuracy
 
 		public void Calc()
 		{
-			Point[] buffer;
-			int[] buffer2;
+			Point[] points;
+			int[] heights;
 			// Points and heights are copied under the same lock OnPaint holds, so both arrays come
 			// from one moment and their indices match.
 			lock (StaticAccuracyGraphBase.vPoints)
 			{
-				buffer = StaticAccuracyGraphBase.vPoints.ToArray();
-				buffer2 = StaticAccuracyGraphBase.vHeights.ToArray();
+				points = StaticAccuracyGraphBase.vPoints.ToArray();
+				heights = StaticAccuracyGraphBase.vHeights.ToArray();
 			}
-			Count = buffer.Length;
+			Count = points.Length;
 			// With no points the statistics stay at the zeros ClearData set, and the coordinate
 			// averages are zeroed too; listeners are still told.
 			if (Count == 0)
@@ -368,67 +366,67 @@ namespace FenneVan.StaticAccuracy
 				this.OnStatics?.Invoke(this, new EventArgs());
 				return;
 			}
-			double num = 0.0;
-			double num2 = 0.0;
-			double num3 = 0.0;
-			double num4 = 0.0;
+			double sum = 0.0;
+			double sumX = 0.0;
+			double sumY = 0.0;
+			double sumZ = 0.0;
 			for (int i = 0; i < Count; i++)
 			{
-				double num5 = buffer[i].X;
-				double num6 = buffer[i].Y;
-				num2 += num5;
-				num3 += num6;
-				num4 += (double)buffer2[i];
-				num += Math.Sqrt(num5 * num5 + num6 * num6);
+				double x = points[i].X;
+				double y = points[i].Y;
+				sumX += x;
+				sumY += y;
+				sumZ += heights[i];
+				sum += Math.Sqrt(x * x + y * y);
 			}
-			Average = num / (double)Count;
-			AverageX = num2 / (double)Count;
-			AverageY = num3 / (double)Count;
-			AverageZ = num4 / (double)Count;
+			Average = sum / Count;
+			AverageX = sumX / Count;
+			AverageY = sumY / Count;
+			AverageZ = sumZ / Count;
 			MaxDeviation = 0.0;
 			MaxDeviationX = 0.0;
 			MaxDeviationY = 0.0;
 			MaxDeviationZ = 0.0;
-			num = 0.0;
-			num2 = 0.0;
-			num3 = 0.0;
-			num4 = 0.0;
+			sum = 0.0;
+			sumX = 0.0;
+			sumY = 0.0;
+			sumZ = 0.0;
 			for (int j = 0; j < Count; j++)
 			{
-				double num5 = buffer[j].X;
-				double num6 = buffer[j].Y;
-				double num7 = Math.Sqrt(num5 * num5 + num6 * num6) - Average;
-				num += num7 * num7;
+				double x = points[j].X;
+				double y = points[j].Y;
+				double deviation = Math.Sqrt(x * x + y * y) - Average;
+				sum += deviation * deviation;
 				// Only deviations above the mean are tracked, starting from zero, so a fix below
 				// the mean never raises any of the maxima.
-				if (num7 > MaxDeviation)
+				if (deviation > MaxDeviation)
 				{
-					MaxDeviation = num7;
+					MaxDeviation = deviation;
 				}
-				num7 = num5 - AverageX;
-				num2 += num7 * num7;
-				if (num7 > MaxDeviationX)
+				deviation = x - AverageX;
+				sumX += deviation * deviation;
+				if (deviation > MaxDeviationX)
 				{
-					MaxDeviationX = num7;
+					MaxDeviationX = deviation;
 				}
-				num7 = num6 - AverageY;
-				num3 += num7 * num7;
-				if (num7 > MaxDeviationY)
+				deviation = y - AverageY;
+				sumY += deviation * deviation;
+				if (deviation > MaxDeviationY)
 				{
-					MaxDeviationY = num7;
+					MaxDeviationY = deviation;
 				}
-				num7 = (double)buffer2[j] - AverageZ;
-				num4 += num7 * num7;
-				if (num7 > MaxDeviationZ)
+				deviation = heights[j] - AverageZ;
+				sumZ += deviation * deviation;
+				if (deviation > MaxDeviationZ)
 				{
-					MaxDeviationZ = num7;
+					MaxDeviationZ = deviation;
 				}
 			}
 			// This is the population form, dividing by Count rather than Count - 1.
-			StdDeviation = Math.Sqrt(num / (double)Count);
-			StdDeviationX = Math.Sqrt(num2 / (double)Count);
-			StdDeviationY = Math.Sqrt(num3 / (double)Count);
-			StdDeviationZ = Math.Sqrt(num4 / (double)Count);
+			StdDeviation = Math.Sqrt(sum / Count);
+			StdDeviationX = Math.Sqrt(sumX / Count);
+			StdDeviationY = Math.Sqrt(sumY / Count);
+			StdDeviationZ = Math.Sqrt(sumZ / Count);
 			if (CenterType == CenterTypes.First)
 			{
 				Rms = StdDeviation;
@@ -438,46 +436,46 @@ namespace FenneVan.StaticAccuracy
 			}
 			else
 			{
-				num = 0.0;
-				num2 = 0.0;
-				num3 = 0.0;
-				num4 = 0.0;
+				sum = 0.0;
+				sumX = 0.0;
+				sumY = 0.0;
+				sumZ = 0.0;
 				for (int k = 0; k < Count; k++)
 				{
-					double num5 = buffer[k].X;
-					double num6 = buffer[k].Y;
-					double num8 = (double)buffer2[k] / 1000.0;
-					double num7 = Math.Sqrt(num5 * num5 + num6 * num6);
-					num += num7 * num7;
-					num2 += num5 * num5;
-					num3 += num6 * num6;
-					num4 += num8 * num8;
+					double x = points[k].X;
+					double y = points[k].Y;
+					double z = heights[k] / 1000.0;
+					double distance = Math.Sqrt(x * x + y * y);
+					sum += distance * distance;
+					sumX += x * x;
+					sumY += y * y;
+					sumZ += z * z;
 				}
 				// With a truth centre, RMS is taken about the origin instead of the mean. Z is
 				// taken about zero height, so RmsZ is not a deviation.
-				Rms = Math.Sqrt(num / (double)Count);
-				RmsX = Math.Sqrt(num2 / (double)Count);
-				RmsY = Math.Sqrt(num3 / (double)Count);
-				RmsZ = Math.Sqrt(num4 / (double)Count) * 1000.0;
+				Rms = Math.Sqrt(sum / Count);
+				RmsX = Math.Sqrt(sumX / Count);
+				RmsY = Math.Sqrt(sumY / Count);
+				RmsZ = Math.Sqrt(sumZ / Count) * 1000.0;
 			}
-			double num9 = 0.0;
-			double num10 = 0.0;
-			double num11 = 0.0;
+			double sumLng = 0.0;
+			double sumLat = 0.0;
+			double sumGoidZ = 0.0;
 			// From here Count holds the number of stored coordinates, which can differ from the
 			// number of plotted points; OnStatics handlers see this value.
 			Count = Lats.Count;
-			double[] array = Lats.ToArray();
-			double[] array2 = Lngs.ToArray();
-			long[] array3 = GZs.ToArray();
+			double[] latValues = Lats.ToArray();
+			double[] lngValues = Lngs.ToArray();
+			long[] gzValues = GZs.ToArray();
 			for (int l = 0; l < Count; l++)
 			{
-				num9 += array2[l];
-				num10 += array[l];
-				num11 += (double)array3[l];
+				sumLng += lngValues[l];
+				sumLat += latValues[l];
+				sumGoidZ += gzValues[l];
 			}
-			AverageLng = num9 / (double)Count;
-			AverageLat = num10 / (double)Count;
-			AverageGoidZ = num11 / (double)Count;
+			AverageLng = sumLng / Count;
+			AverageLat = sumLat / Count;
+			AverageGoidZ = sumGoidZ / Count;
 			this.OnStatics?.Invoke(this, new EventArgs());
 		}
 
@@ -551,18 +549,18 @@ namespace FenneVan.StaticAccuracy
 
 		protected override void OnMouseWheel(MouseEventArgs e)
 		{
-			float num = ((Control.ModifierKeys == Keys.Control) ? 2f : 0.2f);
+			float step = ((Control.ModifierKeys == Keys.Control) ? 2f : 0.2f);
 			// Delta / 120 is integer division, so a wheel delta under 120 gives no step. One notch
 			// from zoom 1 gives 1.2, or 3 with Ctrl held.
-			float num2 = ZoomRate + num * (float)(e.Delta / 120);
-			if (num2 > 0f)
+			float newZoomRate = ZoomRate + step * (e.Delta / 120);
+			if (newZoomRate > 0f)
 			{
-				float num3 = ZoomRate - num2;
+				float zoomChange = ZoomRate - newZoomRate;
 				// The offset moves by the cursor's distance from the centre times the zoom change:
 				// 100 px right of centre with zoom going from 1 to 1.2 shifts X by -20.
-				ScrollOffsetX += (int)((double)((float)e.X - (float)ClientRectangle.Width / 2f) * num3);
-				ScrollOffsetY += (int)((double)((float)e.Y - (float)ClientRectangle.Height / 2f) * num3);
-				ZoomRate = num2;
+				ScrollOffsetX += (int)((double)(e.X - ClientRectangle.Width / 2f) * zoomChange);
+				ScrollOffsetY += (int)((double)(e.Y - ClientRectangle.Height / 2f) * zoomChange);
+				ZoomRate = newZoomRate;
 			}
 		}
 
@@ -603,9 +601,9 @@ namespace FenneVan.StaticAccuracy
 			}
 			if (IsMeasureDistance)
 			{
-				Point pointFromCenter2 = Graphs[SelectedGraphType].GetPointFromCenter(e.X, e.Y, ClientRectangle);
-				MouseX = Math.Abs(pointFromCenter2.X - vMouseDownPoint.X);
-				MouseY = Math.Abs(pointFromCenter2.Y - vMouseDownPoint.Y);
+				Point pointFromCenter = Graphs[SelectedGraphType].GetPointFromCenter(e.X, e.Y, ClientRectangle);
+				MouseX = Math.Abs(pointFromCenter.X - vMouseDownPoint.X);
+				MouseY = Math.Abs(pointFromCenter.Y - vMouseDownPoint.Y);
 				MouseDistance = Math.Sqrt(MouseX * MouseX + MouseY * MouseY);
 				this.OnMousePosition?.Invoke(this, new EventArgs());
 			}
