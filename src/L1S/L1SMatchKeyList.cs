@@ -162,7 +162,7 @@ namespace FenneVan.L1S
                 {
                     for (int p = 0; p < FLen; p++)
                     {
-                        BitMask.Add((byte)1);
+                        BitMask.Add(1);
                         // Values wider than the field lose their higher bits, because only the
                         // FLen low bits are tested.
                         MatchValue.Add((byte)((((long?)Values[i] & (BZ >> p)) > 0) ? 1 : 0));
@@ -185,8 +185,8 @@ namespace FenneVan.L1S
             {
                 // Packs bit i into byte i/8, MSB first. Example: a 4-bit field set to 5 gives
                 // BitMask 0xF0 and MatchValue 0x50.
-                int p = (int)(i / 8);
-                int BZ = (int)(i % 8);
+                int p = i / 8;
+                int BZ = i % 8;
 
                 this.BitMask[p] |= (byte)((BitMask[i] != 0) ? 0x80 >> BZ : 0);
                 this.MatchValue[p] |= (byte)((MatchValue[i] != 0) ? 0x80 >> BZ : 0);

@@ -90,11 +90,11 @@ namespace FenneVan.L1S
             int UBiZ = StartBit - 1;
             for (int i = UBiZ; i < BitLength + UBiZ; i++)
             {
-                int p = (int)(i / 8);
-                int BZ = (int)(i % 8);
+                int p = i / 8;
+                int BZ = i % 8;
 
                 // A field that runs past the end of Message throws IndexOutOfRangeException.
-                if ((Message[p] & (int)(0x80 >> BZ)) > 0)
+                if ((Message[p] & (0x80 >> BZ)) > 0)
                 {
                     RetVal |= (BitMask >> i - UBiZ);
                 }
