@@ -92,10 +92,10 @@ namespace FenneVan.CommConfig
 			UdpPortEdit.Text = GetIntValue("NmeaTransUdpPort", 5000);
 			// Mode codes are 0 none, 1 Bluetooth Classic and 2 Bluetooth LE. A stored value
 			// outside 0–2 leaves all three radios unchecked.
-			int num = int.Parse(GetIntValue("NmeaTransBTMode", 0));
-			BluetoothRadio.Checked = num == 1;
-			BleRadio.Checked = num == 2;
-			NoBluetoothRadio.Checked = num == 0;
+			int mode = int.Parse(GetIntValue("NmeaTransBTMode", 0));
+			BluetoothRadio.Checked = mode == 1;
+			BleRadio.Checked = mode == 2;
+			NoBluetoothRadio.Checked = mode == 0;
 			BluetoothDeviceNameEdit.Text = GetStringValue("NmeaTransBTSerialName", "QzNeoSerial");
 			TransNmeaOnlyCheck.Checked = GetCheckValue("NmeaTransNmeaOnly", defValue: true);
 		}
@@ -126,8 +126,8 @@ namespace FenneVan.CommConfig
 			NewValues["NmeaTransUdpPort"] = int.Parse(UdpPortEdit.Text).ToString();
 			// The array order matches the mode codes read in OnValueChanged (0 none, 1 Classic, 2
 			// LE). Keep both in step when adding a mode.
-			int num = GetRadioValue(new RadioButton[3] { NoBluetoothRadio, BluetoothRadio, BleRadio }, defValue: 0);
-			NewValues["NmeaTransBTMode"] = num.ToString();
+			int mode = GetRadioValue(new RadioButton[3] { NoBluetoothRadio, BluetoothRadio, BleRadio }, defValue: 0);
+			NewValues["NmeaTransBTMode"] = mode.ToString();
 			NewValues["NmeaTransBTSerialName"] = BluetoothDeviceNameEdit.Text.Trim();
 			NewValues["NmeaTransNmeaOnly"] = (TransNmeaOnlyCheck.Checked ? "1" : "0");
 		}

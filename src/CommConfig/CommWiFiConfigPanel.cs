@@ -51,12 +51,12 @@ namespace FenneVan.CommConfig
             // Mode 0 is station, 1 is access point and 2 is off, matching the radio order saved in
             // OnBeforeValueSaved. Any other number leaves all three radios unchecked, and a
             // non-numeric string makes int.Parse throw.
-            int i = int.Parse(GetIntValue("WiFiMode", 1));
+            int mode = int.Parse(GetIntValue("WiFiMode", 1));
             // CheckedChanged fires only when Checked actually changes, so field enabling is
             // refreshed here only on a change.
-            StationRadio.Checked = i == 0;
-            AccessPointRadio.Checked = i == 1;
-            WifiOffRadio.Checked = i == 2;
+            StationRadio.Checked = mode == 0;
+            AccessPointRadio.Checked = mode == 1;
+            WifiOffRadio.Checked = mode == 2;
 
             SsidEdit.Text = GetStringValue("WiFiSsid", "QZNEOAP");
             // Index 0 is none and 1 is WPA/WPA2, and the index is saved back as is. Assigning a

@@ -264,7 +264,7 @@ namespace FenneVan.NMEA
                 return;
             }
             // Dashes mean no sentence has arrived since the connection opened.
-            NorthWestLabel.Text = "ーー";
+            NorthSouthLabel.Text = "ーー";
             LatLabel.Text       = "";
             EastWestLabel.Text  = "ーー";
             LngLabel.Text       = "";
@@ -320,7 +320,7 @@ namespace FenneVan.NMEA
             {
                 // No fix blanks the labels with empty strings, unlike the dashes shown before any
                 // data. The validity label is left as it was.
-                NorthWestLabel.Text     = "";
+                NorthSouthLabel.Text     = "";
                 LatLabel.Text           = "";
                 EastWestLabel.Text      = "";
                 LngLabel.Text           = "";
@@ -337,7 +337,7 @@ namespace FenneVan.NMEA
             double Lat                  = Tools.NmeaDmsToDeg(param[2]);
             double Lng                  = Tools.NmeaDmsToDeg(param[4]);
 
-            NorthWestLabel.Text         = param[3] == "N" ? "北緯" : "南緯";
+            NorthSouthLabel.Text         = param[3] == "N" ? "北緯" : "南緯";
             // The "#" drops a leading zero, so 35.5 shows as "35.50000000" and 0.5 as ".50000000".
             // The hemisphere is shown by the label before it, not by a sign.
             LatLabel.Text               = $"{Lat:#.00000000}";
@@ -404,7 +404,7 @@ namespace FenneVan.NMEA
             double Lat                  = Tools.NmeaDmsToDeg(param[1]);
             double Lng                  = Tools.NmeaDmsToDeg(param[3]);
 
-            NorthWestLabel.Text         = param[2] == "N" ? "北緯" : "南緯";
+            NorthSouthLabel.Text         = param[2] == "N" ? "北緯" : "南緯";
             LatLabel.Text               = $"{Lat:#.00000000}";
             EastWestLabel.Text          = param[4] == "E" ? "東経" : "西経";
             LngLabel.Text               = $"{Lng:#.00000000}";
@@ -653,7 +653,7 @@ namespace FenneVan.NMEA
             this.toolStripSeparator1            = new System.Windows.Forms.ToolStripSeparator();
             this.ShowInMapButton                = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator2            = new System.Windows.Forms.ToolStripSeparator();
-            this.NorthWestLabel                 = new System.Windows.Forms.ToolStripLabel();
+            this.NorthSouthLabel                 = new System.Windows.Forms.ToolStripLabel();
             this.LatLabel                       = new System.Windows.Forms.ToolStripTextBox();
             this.EastWestLabel                  = new System.Windows.Forms.ToolStripLabel();
             this.LngLabel                       = new System.Windows.Forms.ToolStripTextBox();
@@ -685,7 +685,7 @@ namespace FenneVan.NMEA
             this.toolStripSeparator1,
             this.ShowInMapButton,
             this.toolStripSeparator2,
-            this.NorthWestLabel,
+            this.NorthSouthLabel,
             this.LatLabel,
             this.EastWestLabel,
             this.LngLabel,
@@ -734,12 +734,12 @@ namespace FenneVan.NMEA
             this.toolStripSeparator2.Name = "toolStripSeparator2";
             this.toolStripSeparator2.Size = new System.Drawing.Size(6, 45);
             // 
-            // NorthWestLabel
+            // NorthSouthLabel
             // 
-            this.NorthWestLabel.AutoSize = false;
-            this.NorthWestLabel.Name = "NorthWestLabel";
-            this.NorthWestLabel.Size = new System.Drawing.Size(45, 22);
-            this.NorthWestLabel.Text = "ーー";
+            this.NorthSouthLabel.AutoSize = false;
+            this.NorthSouthLabel.Name = "NorthSouthLabel";
+            this.NorthSouthLabel.Size = new System.Drawing.Size(45, 22);
+            this.NorthSouthLabel.Text = "ーー";
             // 
             // LatLabel
             // 
@@ -958,7 +958,7 @@ namespace FenneVan.NMEA
         private System.Windows.Forms.Label SaveNmeaLabel;
         private System.Windows.Forms.Timer SaveNmeaBlinkTimer;
         private System.Windows.Forms.ToolStripLabel QualityLabel;
-        private System.Windows.Forms.ToolStripLabel NorthWestLabel;
+        private System.Windows.Forms.ToolStripLabel NorthSouthLabel;
         private System.Windows.Forms.ToolStripLabel ValiFlagLabel;
         private System.Windows.Forms.Panel panel1;
         private FlickerFreeListBox NmeaMessages;
