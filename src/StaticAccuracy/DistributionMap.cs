@@ -568,7 +568,7 @@ namespace FenneVan.StaticAccuracy
 		{
 			base.OnMouseDown(e);
 			IsMouseDown = true;
-			base.Capture = true;
+			Capture = true;
 			MouseDownPoint = e.Location;
 			IsMeasureDistance = e.Button == MouseButtons.Right && Graphs[SelectedGraphType] is DistributionGraph;
 			if (IsMeasureDistance)
@@ -583,7 +583,7 @@ namespace FenneVan.StaticAccuracy
 			IsMouseDown = false;
 			IsMeasureDistance = false;
 			MouseDownPoint = Point.Empty;
-			base.Capture = false;
+			Capture = false;
 			Refresh();
 		}
 
@@ -662,13 +662,13 @@ namespace FenneVan.StaticAccuracy
 		private void InitializeComponent()
 		{
 			SuspendLayout();
-			base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 12f);
-			base.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			AutoScaleDimensions = new System.Drawing.SizeF(6f, 12f);
+			AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			DoubleBuffered = true;
-			base.Name = "DistributionMap";
-			base.Size = new System.Drawing.Size(496, 367);
+			Name = "DistributionMap";
+			Size = new System.Drawing.Size(496, 367);
 			Load += DistributionMap_Load;
-			ResumeLayout(performLayout: false);
+			ResumeLayout(false);
 		}
 	}
 }
