@@ -18,7 +18,7 @@ namespace FenneVan.CommConfig
     private bool _IsExpanded;
 
     /// <summary>
-    /// Indicates if the mouse is hovering over the labelish.
+    /// Indicates if the mouse is hovering over the label.
     /// </summary>
     private bool IsMouseHover;
 
