@@ -25,8 +25,7 @@ namespace FenneVan
     {
       //緯度:DDMM.MMM経度:DDDMM.MMM
       string[] DmsSplit = NmeaDms.Split('.');
-      int temp;
-      if (!int.TryParse(DmsSplit[0], out temp))
+      if (!int.TryParse(DmsSplit[0], out _))
       {
         Console.WriteLine(NmeaDms);
       }
