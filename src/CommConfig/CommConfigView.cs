@@ -986,35 +986,35 @@ namespace FenneVan.CommConfig
         /// </summary>
         public static void InitializeExclusionsForGnssModule()
         {
-            var F9pList = new List<UInt32>();
+            var exclusions = new List<UInt32>();
 
             // F9Pは何も割愛しない
-            F9pList.Clear();
+            exclusions.Clear();
             // F9P gets an empty array, so the Array.IndexOf checks never skip a key for it.
-            ExclusionsForGnssModule.Add(GnssModuleType.F9P, F9pList.ToArray());
+            ExclusionsForGnssModule.Add(GnssModuleType.F9P, exclusions.ToArray());
 
             // F9Rはアンテナ関連と中波関連を割愛する
-            F9pList.Clear();
+            exclusions.Clear();
 
             // 日本の衛星を使用するにあたり、中波系の出力設定は不要なため、割愛する。
-            F9pList.Add(ConfKeys["SIGNAL"]["QZSS_L1S_ENA"].Key);
+            exclusions.Add(ConfKeys["SIGNAL"]["QZSS_L1S_ENA"].Key);
 
             // アンテナ関連
-            F9pList.Add(ConfKeys["TMODE"]["MODE"].Key);
-            F9pList.Add(ConfKeys["TMODE"]["SVIN_MIN_DUR"].Key);
-            F9pList.Add(ConfKeys["TMODE"]["SVIN_ACC_LIMIT"].Key);
-            F9pList.Add(ConfKeys["TMODE"]["LAT"].Key);
-            F9pList.Add(ConfKeys["TMODE"]["LON"].Key);
-            F9pList.Add(ConfKeys["TMODE"]["HEIGHT"].Key);
-            F9pList.Add(ConfKeys["TMODE"]["FIXED_POS_ACC"].Key);
+            exclusions.Add(ConfKeys["TMODE"]["MODE"].Key);
+            exclusions.Add(ConfKeys["TMODE"]["SVIN_MIN_DUR"].Key);
+            exclusions.Add(ConfKeys["TMODE"]["SVIN_ACC_LIMIT"].Key);
+            exclusions.Add(ConfKeys["TMODE"]["LAT"].Key);
+            exclusions.Add(ConfKeys["TMODE"]["LON"].Key);
+            exclusions.Add(ConfKeys["TMODE"]["HEIGHT"].Key);
+            exclusions.Add(ConfKeys["TMODE"]["FIXED_POS_ACC"].Key);
 
-            F9pList.Add(ConfKeys["UART1OUTPROT"]["RTCM3X"].Key);
-            F9pList.Add(ConfKeys["UART2OUTPROT"]["RTCM3X"].Key);
-            F9pList.Add(ConfKeys["USBOUTPROT"]["RTCM3X"].Key);
-            F9pList.Add(ConfKeys["SPIOUTPROT"]["RTCM3X"].Key);
-            F9pList.Add(ConfKeys["I2COUTPROT"]["RTCM3X"].Key);
+            exclusions.Add(ConfKeys["UART1OUTPROT"]["RTCM3X"].Key);
+            exclusions.Add(ConfKeys["UART2OUTPROT"]["RTCM3X"].Key);
+            exclusions.Add(ConfKeys["USBOUTPROT"]["RTCM3X"].Key);
+            exclusions.Add(ConfKeys["SPIOUTPROT"]["RTCM3X"].Key);
+            exclusions.Add(ConfKeys["I2COUTPROT"]["RTCM3X"].Key);
 
-            ExclusionsForGnssModule.Add(GnssModuleType.F9R, F9pList.ToArray());
+            ExclusionsForGnssModule.Add(GnssModuleType.F9R, exclusions.ToArray());
         }
 
         // 以下、読み出し処理の定義

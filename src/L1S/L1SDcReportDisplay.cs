@@ -189,18 +189,18 @@ namespace FenneVan.L1S
             t.Add($"震度(下限)：{Message.Descriptions[19]}");
             t.Add($"震度(上限)：{Message.Descriptions[20]}");
 
-            string And = "";
+            string Areas = "";
             // Items 21 to 100 are 80 one-bit area flags. Each set flag appends that field's
             // Description2, separated by spaces.
             for (int i = 0; i < 80; i++)
             {
                 if (Message.Items[21 + i] == 1)
                 {
-                    And += $"{Message.FieldsDefinitionToParse[21 + i].Description2} ";
+                    Areas += $"{Message.FieldsDefinitionToParse[21 + i].Description2} ";
                 }
             }
             t.Add("");
-            t.Add(And);
+            t.Add(Areas);
 
             return t.result;
         }
