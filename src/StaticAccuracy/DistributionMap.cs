@@ -110,7 +110,7 @@ namespace FenneVan.StaticAccuracy
 
 		private IContainer components;
 
-		public event EventHandler OnStatics;
+		public event EventHandler OnStatistics;
 
 		public DistributionMap()
 		{
@@ -363,7 +363,7 @@ namespace FenneVan.StaticAccuracy
 			if (Count == 0)
 			{
 				AverageLng = AverageLat = AverageGoidZ = 0.0;
-				this.OnStatics?.Invoke(this, new EventArgs());
+				this.OnStatistics?.Invoke(this, new EventArgs());
 				return;
 			}
 			double sum = 0.0;
@@ -462,7 +462,7 @@ namespace FenneVan.StaticAccuracy
 			double sumLat = 0.0;
 			double sumGoidZ = 0.0;
 			// From here Count holds the number of stored coordinates, which can differ from the
-			// number of plotted points; OnStatics handlers see this value.
+			// number of plotted points; OnStatistics handlers see this value.
 			Count = Lats.Count;
 			double[] latValues = Lats.ToArray();
 			double[] lngValues = Lngs.ToArray();
@@ -476,7 +476,7 @@ namespace FenneVan.StaticAccuracy
 			AverageLng = sumLng / Count;
 			AverageLat = sumLat / Count;
 			AverageGoidZ = sumGoidZ / Count;
-			this.OnStatics?.Invoke(this, new EventArgs());
+			this.OnStatistics?.Invoke(this, new EventArgs());
 		}
 
 		public float ZoomRate

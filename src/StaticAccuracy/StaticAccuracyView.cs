@@ -19,7 +19,7 @@ namespace FenneVan.StaticAccuracy
         private ToolStripComboBox CenterCombo;
         private ToolStripTextBox CenterLatEdit;
         private ToolStripTextBox CenterLngEdit;
-        private Label StaticsLabel;
+        private Label StatisticsLabel;
         private ToolStripStatusLabel MouseLabel;
         private ToolStripStatusLabel ZoomLabel;
 
@@ -48,17 +48,17 @@ namespace FenneVan.StaticAccuracy
                 new ToolStripButton("ログ保存", null, SaveLogButton_Click),
                 new ToolStripButton("ファイル再生", null, ReplayButton_Click),
             });
-            StaticsLabel = new Label() { Dock = DockStyle.Right, Width = 300, Font = new Font(FontFamily.GenericMonospace, 9F) };
+            StatisticsLabel = new Label() { Dock = DockStyle.Right, Width = 300, Font = new Font(FontFamily.GenericMonospace, 9F) };
             MouseLabel = new ToolStripStatusLabel();
             ZoomLabel = new ToolStripStatusLabel();
             var status = new StatusStrip();
             status.Items.AddRange(new ToolStripItem[] { MouseLabel, ZoomLabel });
             Controls.Add(Map);
-            Controls.Add(StaticsLabel);
+            Controls.Add(StatisticsLabel);
             Controls.Add(strip);
             Controls.Add(status);
 
-            Map.OnStatics += (s, e) => Marshal(ShowStatics);
+            Map.OnStatistics += (s, e) => Marshal(ShowStatistics);
             Map.OnMousePosition += (s, e) => MouseLabel.Text = $"X={Map.MouseX / 1000:0.000}m Y={Map.MouseY / 1000:0.000}m 距離={Map.MouseDistance / 1000:0.000}m";
             Map.OnZoomChanged += (s, e) => ZoomLabel.Text = $"倍率 {Map.ZoomRate:0.0}";
             GraphCombo.SelectedIndex = 0;
@@ -85,9 +85,9 @@ namespace FenneVan.StaticAccuracy
         /// <summary>
         /// 統計を表示する（単位は mm）
         /// </summary>
-        private void ShowStatics()
+        private void ShowStatistics()
         {
-            StaticsLabel.Text =
+            StatisticsLabel.Text =
                 $"件数        {Map.Count}\r\n" +
                 $"平均        {Map.Average:0.0}\r\n" +
                 $"平均 X/Y/Z  {Map.AverageX:0.0} / {Map.AverageY:0.0} / {Map.AverageZ:0.0}\r\n" +
