@@ -320,7 +320,7 @@ namespace FenneVan.NMEA
             {
                 // No fix blanks the labels with empty strings, unlike the dashes shown before any
                 // data. The validity label is left as it was.
-                NorthSouthLabel.Text     = "";
+                NorthSouthLabel.Text    = "";
                 LatLabel.Text           = "";
                 EastWestLabel.Text      = "";
                 LngLabel.Text           = "";
@@ -337,7 +337,7 @@ namespace FenneVan.NMEA
             double Lat                  = Tools.NmeaDmsToDeg(param[2]);
             double Lng                  = Tools.NmeaDmsToDeg(param[4]);
 
-            NorthSouthLabel.Text         = param[3] == "N" ? "北緯" : "南緯";
+            NorthSouthLabel.Text        = param[3] == "N" ? "北緯" : "南緯";
             // The "#" drops a leading zero, so 35.5 shows as "35.50000000" and 0.5 as ".50000000".
             // The hemisphere is shown by the label before it, not by a sign.
             LatLabel.Text               = $"{Lat:#.00000000}";
@@ -404,7 +404,7 @@ namespace FenneVan.NMEA
             double Lat                  = Tools.NmeaDmsToDeg(param[1]);
             double Lng                  = Tools.NmeaDmsToDeg(param[3]);
 
-            NorthSouthLabel.Text         = param[2] == "N" ? "北緯" : "南緯";
+            NorthSouthLabel.Text        = param[2] == "N" ? "北緯" : "南緯";
             LatLabel.Text               = $"{Lat:#.00000000}";
             EastWestLabel.Text          = param[4] == "E" ? "東経" : "西経";
             LngLabel.Text               = $"{Lng:#.00000000}";
@@ -653,7 +653,7 @@ namespace FenneVan.NMEA
             this.toolStripSeparator1            = new System.Windows.Forms.ToolStripSeparator();
             this.ShowInMapButton                = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator2            = new System.Windows.Forms.ToolStripSeparator();
-            this.NorthSouthLabel                 = new System.Windows.Forms.ToolStripLabel();
+            this.NorthSouthLabel                = new System.Windows.Forms.ToolStripLabel();
             this.LatLabel                       = new System.Windows.Forms.ToolStripTextBox();
             this.EastWestLabel                  = new System.Windows.Forms.ToolStripLabel();
             this.LngLabel                       = new System.Windows.Forms.ToolStripTextBox();
